@@ -1,0 +1,3 @@
+public enum JoystickType { Fixed, Floating, Dynamic }
+
+public enum AxisOptions { Both, Horizontal, Vertical }
