@@ -1,10 +1,8 @@
-using Spine.Unity;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using static Util_Calculator;
 
 
 public class PlayerController : MonoBehaviour, IBeAttack

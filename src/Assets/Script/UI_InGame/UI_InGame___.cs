@@ -4,11 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 
-public enum Enum_教程类型
-{
-    场景1教程,
-    定身术教程, 
-}
 [System.Serializable]
 public class C_对话Item_Data
 {
@@ -21,11 +16,6 @@ public class C_对话Item_Data_内容
 {
     public Enum_对话框 _ID;
     public string _Text;
-}
-public enum Enum_对话框 
-{
-    天命人 = 0,
-    巡山使 = 1,
 }
 
 public class UI_InGame_教程 : MonoBehaviour

@@ -20,12 +20,3 @@ public class SO_Data_Player : ScriptableObject
 
 
 }
-[System.Serializable]
-public class ItemSO_Data_Player_等级数值
-{
-    public int _等级;
-    public int _总经验;
-    public float _血量;
-    public float _攻击力;
-    public float _棍势;
-}

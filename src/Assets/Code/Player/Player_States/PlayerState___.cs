@@ -1,4 +1,3 @@
-using Spine;
 using UnityEngine;
 public class PlayerState_受击 : PlayerStateBase
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using UnityEngine.Playables;
 
 public class UI_InGame_Main : MonoBehaviour
 {
