@@ -118,30 +118,17 @@ public static class GameHost
 				sb.AppendLine($"  {go.name} ({p.x:F2}, {p.y:F2}) {animator.CurrentClipName}");
 			}
 			ItemUI_能量条 bar = go.GetComponent<ItemUI_能量条>();
-			if (bar != null && bar._Img_实 != null && Visible(go))
+			if (bar != null && bar._Img_实 != null && EngineHost.IsVisible(bar._Img_实))
 			{
 				sb.AppendLine($"  [{go.name}] {bar._Img_实.fillAmount:F2}");
 			}
 			Text text = go.GetComponent<Text>();
-			if (text != null && !string.IsNullOrEmpty(text.text) && Visible(go))
+			if (text != null && !string.IsNullOrEmpty(text.text) && EngineHost.IsVisible(text))
 			{
 				sb.AppendLine($"  \"{text.text.Replace("\n", "\\n")}\"");
 			}
 		}
 		return sb.ToString();
-	}
-
-	private static bool Visible(GameObject go)
-	{
-		for (Transform t = go.transform; t != null; t = t.parent)
-		{
-			CanvasGroup cg = t.GetComponent<CanvasGroup>();
-			if (cg != null && cg.alpha <= 0.01f)
-			{
-				return false;
-			}
-		}
-		return true;
 	}
 }
 

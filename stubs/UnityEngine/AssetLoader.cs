@@ -23,6 +23,13 @@ namespace UnityEngine
 				return known;
 			}
 			Type found = null;
+			try
+			{
+				Assembly.Load("Assembly-CSharp");
+			}
+			catch (IOException)
+			{
+			}
 			List<Assembly> assemblies = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
 			assemblies.Sort((a, b) => Rank(a).CompareTo(Rank(b)));
 			foreach (Assembly asm in assemblies)

@@ -448,7 +448,7 @@ namespace UnityEngine
 			List<GameObject> list = new List<GameObject>();
 			void Walk(GameObject g)
 			{
-				if (onlyActiveSelf && !g._activeSelf)
+				if (onlyActiveSelf && !g._activeSelf && g != go)
 				{
 					return;
 				}
