@@ -212,11 +212,15 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			foreach (GameObject go in _objects.ToList())
+			for (int pass = 0; pass < 10 && _objects.Count > 0; pass++)
 			{
-				if (go._transform._parent == null)
+				// an OnDestroy may make new objects (a singleton asked for anew): they go too
+				foreach (GameObject go in _objects.ToList())
 				{
-					DestroyNow(go);
+					if (go._transform._parent == null)
+					{
+						DestroyNow(go);
+					}
 				}
 			}
 			_objects.Clear();

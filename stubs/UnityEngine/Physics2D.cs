@@ -22,8 +22,9 @@ namespace UnityEngine
 
 	public class Rigidbody2D : Component
 	{
-		// mass is 1: a force changes the velocity by force * dt, an impulse by the impulse itself
+		// a force changes the velocity by force / mass * dt, an impulse by impulse / mass
 		public float drag;
+		public float mass = 1f;
 		[SerializeField] private RigidbodyType2D _bodyType = RigidbodyType2D.Dynamic;
 		[NonSerialized] private Vector2 _velocity;
 		[NonSerialized] private Vector2 _force;
@@ -68,11 +69,11 @@ namespace UnityEngine
 			}
 			if (mode == ForceMode2D.Impulse)
 			{
-				_velocity += force;
+				_velocity += force / mass;
 			}
 			else
 			{
-				_force += force;
+				_force += force / mass;
 			}
 		}
 
