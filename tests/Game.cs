@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -6,7 +8,7 @@ using Xunit;
 /// <summary>Starts the game as the example does, with its own save file, and steps it.</summary>
 public static class Game
 {
-    public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "wukong2d-tests", "PlayerPrefs.json");
+    public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "wukong2d-tests-" + System.Environment.ProcessId, "PlayerPrefs.json");
 
     public static void Boot(bool keepSaves = false)
     {
@@ -18,23 +20,19 @@ public static class Game
         GameHost.Boot(PrefsFile);
     }
 
-    /// <summary>The game's static state back to what a new process has.</summary>
+    /// <summary>The game's static fields as a new process has them, read before any game code runs.</summary>
+    private static readonly List<(FieldInfo field, object value)> _StartStatics = typeof(GameManager).Assembly.GetTypes()
+        .Where(type => !type.IsGenericTypeDefinition)
+        .SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        .Where(field => !field.IsLiteral && !field.IsInitOnly)
+        .Select(field => (field, field.GetValue(null)))
+        .ToList();
+
     private static void ResetStatics()
     {
-        foreach (System.Type type in typeof(GameManager).Assembly.GetTypes())
+        foreach ((FieldInfo field, object value) in _StartStatics)
         {
-            if (type.IsGenericTypeDefinition)
-            {
-                continue;
-            }
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            {
-                if (!field.IsLiteral && !field.IsInitOnly)
-                {
-                    field.SetValue(null, field.FieldType.IsValueType ? System.Activator.CreateInstance(field.FieldType) : null);
-                }
-            }
-            type.TypeInitializer?.Invoke(null, null);
+            field.SetValue(null, value);
         }
     }
 

@@ -34,8 +34,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime => 0.02f;
 		public static float deltaTime => _inFixedStep ? fixedDeltaTime : FrameTime * timeScale;
 		public static float unscaledDeltaTime => FrameTime;
-		public static float realtimeSinceStartup => unscaledTime;
-		public static int frameCount => Engine.FrameCount;
 	}
 
 	public static class Input
@@ -76,8 +74,6 @@ namespace UnityEngine
 		public static bool anyKeyDown => _down.Count > 0;
 
 		public static bool GetMouseButtonDown(int button) => button == 0 && _down.Contains(KeyCode.Mouse0);
-
-		public static bool GetMouseButton(int button) => button == 0 && _held.Contains(KeyCode.Mouse0);
 
 		public static float GetAxisRaw(string axisName)
 		{
@@ -129,6 +125,7 @@ namespace UnityEngine
 		/// <summary>Starts a clean world: every object gone, settings and prefs from these places, Random seeded.</summary>
 		public static void Setup(string resourcesDir, string scenesDir, string prefsFile, int seed)
 		{
+			PlayerPrefs.Open(null); // what the last world saves as it goes is not kept
 			Engine.Reset();
 			Random.Seed(seed);
 			Resources.SetRoot(resourcesDir);
