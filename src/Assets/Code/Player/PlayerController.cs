@@ -590,7 +590,7 @@ public class PlayerController : MonoBehaviour, IBeAttack
             else
             {
                 _Curr生命 -= atk_生命;
-                if (_Curr生命 > -float.Epsilon)
+                if (_Curr生命 > float.Epsilon)
                 {
                     //进入受击状态
                     ChangeState(StateType_Player.受击);
