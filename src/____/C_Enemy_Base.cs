@@ -23,7 +23,7 @@ public class C_Enemy_Data
     public float _僵直数值增长 => _m僵直数值增长;
 
     [SerializeField] private float _mMax僵直数值;
-    public float _Max僵直数值 { get => _mMax僵直数值; set => _mMax僵直数值 = Mathf.Clamp(_mMax僵直数值 + value, 0, _m僵直数值上限); }
+    public float _Max僵直数值 { get => _mMax僵直数值; set => _mMax僵直数值 = Mathf.Clamp(value, 0, _m僵直数值上限); }
 
     [SerializeField] private float _mCurr僵直数值;
     public float _Curr僵直数值 { get => _mCurr僵直数值; set => _mCurr僵直数值 = value; }
@@ -175,7 +175,7 @@ public abstract class C_敌人AI_Base<TStateName, TState> : MonoBehaviour, IBeAt
             StopCoroutine(_Cor_受击变色);
         }
         _Cor_受击变色 = StartCoroutine(Cor_受击变色());
-        _Rb2D.velocity = 1.1f * _BeAttack_击退力度 * new Vector2(transform.position.x > _BeAttack_Pos.x ? 1 : -1, 0);
+        _Rb2D.velocity = 1.1f * atk_击退力度 * new Vector2(transform.position.x > atk_Pos.x ? 1 : -1, 0);
     }
 
     protected IEnumerator Cor_受击变色()

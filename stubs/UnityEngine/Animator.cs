@@ -123,7 +123,7 @@ namespace UnityEngine
 		{
 			foreach (Animator a in Engine.AllComponents<Animator>())
 			{
-				if (a.isActiveAndEnabled)
+				if (a.isActiveAndEnabled && a.speed > 0f)
 				{
 					a.Advance(dt);
 				}
