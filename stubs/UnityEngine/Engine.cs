@@ -211,7 +211,8 @@ namespace UnityEngine
 		{
 			for (int pass = 0; pass < 10 && _objects.Count > 0; pass++)
 			{
-				// an OnDestroy may make new objects (a singleton asked for anew): they go too
+				// the scene first, then what outlives loads; an OnDestroy may make new objects (a singleton asked for anew): they go too
+				DestroySceneObjects();
 				foreach (GameObject go in _objects.ToList())
 				{
 					if (go._transform._parent == null)
