@@ -109,11 +109,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void LogWarning(object message)
-		{
-			Log(message);
-		}
-
 		public static void LogError(object message)
 		{
 			Log(message);
@@ -211,15 +206,8 @@ namespace UnityEngine
 		{
 			for (int pass = 0; pass < 10 && _objects.Count > 0; pass++)
 			{
-				// the scene first, then what outlives loads; an OnDestroy may make new objects (a singleton asked for anew): they go too
-				DestroySceneObjects();
-				foreach (GameObject go in _objects.ToList())
-				{
-					if (go._transform._parent == null)
-					{
-						DestroyNow(go);
-					}
-				}
+				// an OnDestroy may make new objects (a singleton asked for anew): they go too
+				DestroyWorld();
 			}
 			_objects.Clear();
 			_behaviours.Clear();
@@ -641,11 +629,6 @@ namespace UnityEngine
 			_invokes.Add((owner, method, Time.time + delay));
 		}
 
-		internal static void CancelInvokes(MonoBehaviour owner)
-		{
-			_invokes.RemoveAll(i => i.owner == (object)owner);
-		}
-
 		private static void RunInvokes()
 		{
 			foreach (var invoke in _invokes.ToList())
@@ -690,6 +673,19 @@ namespace UnityEngine
 			foreach (GameObject go in _objects.ToList())
 			{
 				if (!go._destroyed && go._transform._parent == null && !go._dontDestroyOnLoad)
+				{
+					DestroyNow(go);
+				}
+			}
+		}
+
+		/// <summary>As the program ends: the scene is unloaded, then what outlives loads (every OnDestroy runs).</summary>
+		internal static void DestroyWorld()
+		{
+			DestroySceneObjects();
+			foreach (GameObject go in _objects.ToList())
+			{
+				if (!go._destroyed && go._transform._parent == null)
 				{
 					DestroyNow(go);
 				}

@@ -11,7 +11,6 @@ namespace UnityEngine
 		internal readonly int _BuildIndex;
 		internal int _Steps;
 		float _Progress;
-		bool _Done;
 
 		internal AsyncOperation(string sceneName, int buildIndex)
 		{
@@ -23,8 +22,6 @@ namespace UnityEngine
 
 		// 0 -> 0.9 while loading; stays at 0.9 until activation is allowed; 1 once the scene is active.
 		public float progress => _Progress;
-
-		public bool isDone => _Done;
 
 		internal const int LoadFrames = 3;
 
@@ -42,7 +39,6 @@ namespace UnityEngine
 		internal void _Finish()
 		{
 			_Progress = 1f;
-			_Done = true;
 		}
 	}
 
