@@ -93,9 +93,14 @@ public static class GameHost
 				EngineHost.Slide(parts[1], Arg(2, 0));
 				Frames(1);
 				break;
+			case "hover":
+				EngineHost.Hover(string.Join(' ', parts.Skip(1)));
+				Frames(1);
+				break;
 			case "show":
 				break;
 			case "quit":
+				EngineHost.Quit();
 				return false;
 			default:
 				Console.WriteLine($"unknown command: {parts[0]}");
@@ -148,6 +153,10 @@ public static class Program
 			{
 				break;
 			}
+		}
+		if (line == null)
+		{
+			EngineHost.Quit(); // the end of input closes the game as quitting does
 		}
 		int thrown = EngineHost.Exceptions.Count;
 		if (thrown > 0)

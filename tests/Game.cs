@@ -44,4 +44,21 @@ public static class Game
         }
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    /// <summary>The lines the game writes to standard error (logs, "[audio] NAME") while act runs.</summary>
+    public static List<string> Logged(System.Action act)
+    {
+        TextWriter error = System.Console.Error;
+        StringWriter captured = new StringWriter();
+        System.Console.SetError(captured);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            System.Console.SetError(error);
+        }
+        return captured.ToString().Split(System.Environment.NewLine).ToList();
+    }
 }

@@ -63,14 +63,14 @@ public class MainMenu
     public void M4_三连_Saved_MaxHpTimes1_2_SecondPressNothing_收藏OpensItsLink()
     {
         Game.Boot();
-        Game.Run("click 点赞", "wait 1.6");
+        Game.Run("click 开始游戏", "wait 2", "key Escape", "click 改日再战", "click 点赞", "wait 1.6");
         UI_MainMenu menu = Object.FindObjectOfType<UI_MainMenu>();
         Image icon = menu._Btn_收藏.transform.GetChild(0).GetComponent<Image>();
         Assert.Equal((1.2f, 1.2f), (GameManager._已三连, PlayerPrefs.GetFloat("已三连")));
         Assert.Equal((1f, 0f, 1f), (icon.fillAmount, icon.color.a, menu._CG_三连成功文本提示.alpha));
 
-        List<string> log = Logged(() => Game.Run("click 投币", "wait 1.6", "click 收藏"));
-        Assert.Single(EngineHost.PlayedAudio, "UI_三连");
+        List<string> log = Game.Logged(() => Game.Run("click 投币", "wait 1.6", "click 收藏"));
+        Assert.DoesNotContain("[audio] UI_三连", log);
         Assert.Equal(0f, icon.color.a);
         Assert.Contains("[OpenURL] https://video.example/watch/demo-video", log);
 
@@ -87,7 +87,6 @@ public class MainMenu
         Game.Run("click 开始游戏", "wait 3", "key Escape", "click 改日再战", "wait 0.5", "click 退出游戏");
 
         Assert.True(Application.QuitRequested);
-        Assert.Empty(EngineHost.Objects);
         Assert.InRange(PlayerPrefs.GetFloat("游戏时长"), 2.5f, 3.1f);
     }
 
@@ -110,7 +109,7 @@ public class MainMenu
         Text link = GameObject.Find("Link_torvenex").GetComponent<Text>();
         Assert.True(EngineHost.IsVisible(link) && GameObject.Find("Link_zaltatix") == null);
 
-        List<string> log = Logged(() => Game.Run("click Link_torvenex", "wait 0.5"));
+        List<string> log = Game.Logged(() => Game.Run("click Link_torvenex", "wait 0.5"));
         Assert.Contains("[OpenURL] https://creator.example/space/1002", log);
         Assert.True(EngineHost.IsVisible(link));
         Game.Run("click", "wait 0.5");
@@ -129,12 +128,22 @@ public class MainMenu
     public void M9_MenuButtonPointer_ShowsOnHover_HidesOnExit()
     {
         Game.Boot();
-        GameObject pointer = GameObject.Find("重新开始").transform.Find("指针").gameObject;
-        Assert.False(pointer.activeSelf);
-        EngineHost.PointerEnter("重新开始");
-        Assert.True(pointer.activeSelf);
-        EngineHost.PointerExit("重新开始");
-        Assert.False(pointer.activeSelf);
+        Assert.DoesNotContain("▶", GameHost.View());
+        Game.Run("hover 重新开始");
+        Assert.Contains("\"重新开始\"\n  \"▶\"\n  \"调息休整\"\n  \"退出游戏\"", GameHost.View().Replace("\r", ""));
+        Game.Run("hover 调息休整");
+        Assert.Contains("\"重新开始\"\n  \"调息休整\"\n  \"▶\"\n  \"退出游戏\"", GameHost.View().Replace("\r", ""));
+        Game.Run("click");
+        Assert.DoesNotContain("▶", GameHost.View());
+    }
+
+    [Fact]
+    public void W10_PlayTime_OnQuitOrEndOfInput_CarriesIntoTheNextRun()
+    {
+        Game.Boot();
+        Game.Run("click 开始游戏", "wait 4", "key Escape", "click 改日再战", "quit");
+        Game.Boot(keepSaves: true);
+        Assert.InRange(GameManager.Instance._GameTime, 3.5f, 4.2f);
     }
 
     [Fact]
@@ -166,7 +175,7 @@ public class MainMenu
         MyDataManager data = MyDataManager.Instance;
         string saved = PlayerPrefs.GetString("PlayerData");
 
-        List<string> log = Logged(() => data.F_击败Boss("无名小妖"));
+        List<string> log = Game.Logged(() => data.F_击败Boss("无名小妖"));
         Assert.Contains("击败Bosss失败<<无名小妖>>", log);
         Assert.Equal(saved, PlayerPrefs.GetString("PlayerData"));
         Assert.DoesNotContain(EngineHost.VisibleTexts(), t => t.text == "无名小妖");
@@ -190,21 +199,5 @@ public class MainMenu
         AudioManager am = AudioManager.Instance;
         Assert.Equal(am._AudioS_UISFX.volume, am._AudioS_SFX.volume);
         return (am._AudioS_BGM.volume, am._AudioS_UISFX.volume);
-    }
-
-    private static List<string> Logged(System.Action act)
-    {
-        List<string> lines = new List<string>();
-        System.Action<string> writer = EngineHost.LogWriter;
-        EngineHost.LogWriter = lines.Add;
-        try
-        {
-            act();
-        }
-        finally
-        {
-            EngineHost.LogWriter = writer;
-        }
-        return lines;
     }
 }

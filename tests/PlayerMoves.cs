@@ -157,25 +157,15 @@ public class PlayerMoves
     public void P5_ChangeState_RefusesARollForWantOfStamina_AndAStateNotRegistered()
     {
         PlayerController pc = Play();
-        List<string> log = new List<string>();
-        System.Action<string> writer = EngineHost.LogWriter;
-        EngineHost.LogWriter = log.Add;
-        try
-        {
-            pc._Curr气力 = 5;
-            Game.Run("key L");
-            Assert.Equal(StateType_Player.正常移动, pc.当前状态_仅显示);
-            Assert.Equal(5, pc._Curr气力);
-            Assert.Contains("[audio] 力竭", log);
+        pc._Curr气力 = 5;
+        List<string> log = Game.Logged(() => Game.Run("key L"));
+        Assert.Equal(StateType_Player.正常移动, pc.当前状态_仅显示);
+        Assert.Equal(5, pc._Curr气力);
+        Assert.Contains("[audio] 力竭", log);
 
-            pc.ChangeState(StateType_Player.蓄力收棍);
-            Assert.Equal(StateType_Player.正常移动, pc.当前状态_仅显示);
-            Assert.Contains("无法切换到:蓄力收棍", log);
-        }
-        finally
-        {
-            EngineHost.LogWriter = writer;
-        }
+        log = Game.Logged(() => pc.ChangeState(StateType_Player.蓄力收棍));
+        Assert.Equal(StateType_Player.正常移动, pc.当前状态_仅显示);
+        Assert.Contains("无法切换到:蓄力收棍", log);
     }
 
     [Fact]

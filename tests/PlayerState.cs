@@ -31,9 +31,7 @@ public class PlayerState
 
     private static void Press(string button)
     {
-        EngineHost.PointerDown(button);
-        EngineHost.PointerUp(button);
-        Game.Run("wait 0.1");
+        Game.Run($"click {button}", "wait 0.1");
     }
 
     [Fact]
@@ -224,18 +222,14 @@ public class PlayerState
         }
         Assert.Equal(3, pc._Curr酒);
 
-        Assert.True(EngineHost.PointerDown("棍花"));
-        Game.Run("wait 0.3");
+        Game.Run("drag 棍花 0 0", "wait 0.3");
         Assert.Equal("棍花", pc._Ani.CurrentClipName);
-        EngineHost.PointerUp("棍花");
-        Game.Run("wait 0.1");
+        Game.Run("release 棍花", "wait 0.1");
         Assert.Equal(StateType_Player.正常移动, pc.当前状态_仅显示);
 
-        EngineHost.PointerDown("重攻击");
-        Game.Run("wait 0.5");
+        Game.Run("drag 重攻击 0 0", "wait 0.5");
         Assert.Equal(StateType_Player.蓄力, pc.当前状态_仅显示);
-        EngineHost.PointerUp("重攻击");
-        Game.Run("wait 0.1");
+        Game.Run("release 重攻击", "wait 0.1");
         Assert.Equal(StateType_Player.释放蓄力, pc.当前状态_仅显示);
         Game.Run("wait 1.5");
 

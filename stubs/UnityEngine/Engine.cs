@@ -128,6 +128,12 @@ namespace UnityEngine
 			PlayerPrefs.Open(prefsFile);
 		}
 
+		/// <summary>The program closes, as after Application.Quit: every OnDestroy runs.</summary>
+		public static void Quit()
+		{
+			Engine.DestroyWorld();
+		}
+
 		/// <summary>Runs one frame of 1/60 s.</summary>
 		public static void Frame()
 		{
@@ -911,7 +917,7 @@ namespace UnityEngine
 
 		// ---------- the frame ----------
 
-		private static void RunStarts()
+		internal static void RunStarts()
 		{
 			foreach (MonoBehaviour mb in _behaviours.ToList())
 			{

@@ -1,6 +1,6 @@
 // Stand-in for Unity's event system (UnityEngine.EventSystems): the pointer handler interfaces, PointerEventData and
 // EventSystem.current.IsPointerOverGameObject(). There is no screen: the host names the UI object its pointer is on
-// (EngineHost.Click, PointerDown, Drag... below) and the events go where Unity's raycast would have sent them.
+// (EngineHost.Click, Hover, Drag... below) and the events go where Unity's raycast would have sent them.
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -121,6 +121,7 @@ namespace UnityEngine.EventSystems
 		// The active UI object of that name that the pointer can reach (the first in creation order), or null.
 		internal static GameObject Find(string name)
 		{
+			Engine.RunStarts(); // as in Unity, what a load built has started before the event system's update
 			if (name == null)
 			{
 				return null;
@@ -294,41 +295,14 @@ namespace UnityEngine
 			return target != null;
 		}
 
-		// The pointer comes over the object (pointer enter; it stays there: IsPointerOverGameObject is true).
-		public static bool PointerEnter(string name)
+		// The pointer comes over the object (pointer exit on what it was over, pointer enter on this one).
+		public static bool Hover(string name)
 		{
 			GameObject target = Pointer.Find(name);
 			if (target != null)
 			{
 				Pointer.MoveTo(target);
 			}
-			return target != null;
-		}
-
-		// The pointer leaves the object it is over (pointer exit) for no UI.
-		public static bool PointerExit(string name)
-		{
-			if (Pointer.Hovered == null || Pointer.Hovered.name != name)
-			{
-				return false;
-			}
-			Pointer.MoveTo(null);
-			return true;
-		}
-
-		// The mouse goes down on the object (enter, pointer down) and is held there.
-		public static bool PointerDown(string name)
-		{
-			GameObject target = Pointer.Find(name);
-			Pointer.Down(target);
-			return target != null;
-		}
-
-		// The held mouse is released over the object: pointer up, and a click if it went down on that object.
-		public static bool PointerUp(string name)
-		{
-			GameObject target = Pointer.Find(name);
-			Pointer.Up(target);
 			return target != null;
 		}
 

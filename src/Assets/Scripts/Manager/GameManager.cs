@@ -383,6 +383,8 @@ public class GameManager : MonoSingleton<GameManager>
 		_UI_InGame.F_隐藏();
 		_UI_InGame._CG_遮罩.alpha = 1f;
 		AudioListener.pause = false;
+		_暂停游戏 = false;
+		Time.timeScale = 1f;
 	}
 
 	public void F_显示Tips(string str)
