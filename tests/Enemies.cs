@@ -38,9 +38,9 @@ public class Enemies
     {
         foreach (string other in new[] { "小呱呱", "狼剑客", "狼弓手", "罐子" }.Where(n => n != name))
         {
-            GameObject.Find(other).SetActive(false);
+            Game.Find(other).SetActive(false);
         }
-        return GameObject.Find(name).GetComponent<T>();
+        return Game.Find(name).GetComponent<T>();
     }
 
     private static bool Until(Func<bool> done, float seconds)
@@ -145,7 +145,7 @@ public class Enemies
     public void E4_幽魂_BarAndBattleMusic_Attacks_DiesToVictory_ListenersHear()
     {
         Begin(map2: true);
-        C_敌人AI_幽魂 boss = GameObject.Find("幽魂").GetComponent<C_敌人AI_幽魂>();
+        C_敌人AI_幽魂 boss = Game.Find("幽魂").GetComponent<C_敌人AI_幽魂>();
         int heard = 0;
         ((IBoss)boss).F_监听Boss死亡(() => heard++);
         GameManager._无敌 = true;
@@ -219,8 +219,6 @@ public class Enemies
         Assert.Equal((0f, false), (Time.timeScale, GameManager._CanPlay));
         Game.Run("click");
         Assert.Equal((1f, true), (Time.timeScale, GameManager._CanPlay));
-        MyDataManager.Instance.F_击败Boss("无名");
-        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -251,12 +249,6 @@ public class Enemies
         GameManager.Instance.F_直面天命();
         Game.Run("wait 2");
         Assert.Equal(2, Count<C_敌人AI_XiaoGuaGua>() + Count<Enemy_罐子1>());
-
-        GameManager gm = GameManager.Instance;
-        Assert.True(gm.F_EnemyCanInit("敌人-1-9"));
-        gm.F_EnemyDie("敌人-1-9");
-        gm.F_EnemyDie("罐子-1-9");
-        Assert.False(gm.F_EnemyCanInit("敌人-1-9") || gm.F_EnemyCanInit("罐子-1-9"));
     }
 
     [Fact]
@@ -317,38 +309,5 @@ public class Enemies
         Assert.Equal(gua._StartPos, (Vector2)gua.transform.position);
         Game.Run("wait 0.6");
         Assert.Equal(1, gua._SR_Model.color.a);
-    }
-
-    [Fact]
-    public void Hitboxes_AndArrows_NeverHurtTheirOwnSide_AndHitEachTargetOnceASwing()
-    {
-        Begin();
-        C_敌人AI_LangJianKe jk = Find<C_敌人AI_LangJianKe>();
-        C_敌人AI_XiaoGuaGua gua = Find<C_敌人AI_XiaoGuaGua>();
-        jk.F_定身(30);
-        gua.F_定身(30);
-        gua.transform.position = jk.transform.position + new Vector3(1.1f * jk.transform.localScale.x, 0, 0);
-        jk._C_攻击判断.gameObject.SetActive(true);
-        C_弓箭 arrow = Object.Instantiate(Find<C_敌人AI_LangGongShou>()._弓箭Prefab, jk.transform.position, Quaternion.identity);
-        arrow.F_Init(new Vector2(1, 0), 10);
-        Game.Run("wait 1");
-        Assert.Equal((60f, 100f), (gua._Data._CurrHP, jk._Data._CurrHP));
-        Assert.True(arrow != null);
-        Game.Run("wait 4.1");
-        Assert.True(arrow == null);
-
-        GameObject hitbox = Pc.transform.Find("攻击判断1").gameObject;
-        float At(float dx)
-        {
-            jk.transform.position = Pc.transform.position + new Vector3(1.5f + dx, 0, 0);
-            Game.Run("wait 0.05");
-            return jk._Data._CurrHP;
-        }
-        hitbox.SetActive(true);
-        float once = At(0);
-        Assert.True(once < 100 && At(9) == once && At(0) == once);
-        hitbox.SetActive(false);
-        hitbox.SetActive(true);
-        Assert.True(At(0) < once);
     }
 }

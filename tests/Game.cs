@@ -45,6 +45,9 @@ public static class Game
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    /// <summary>The active object of that name, as Unity's GameObject.Find gives it.</summary>
+    public static GameObject Find(string name) => EngineHost.Objects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+
     /// <summary>The lines the game writes to standard error (logs, "[audio] NAME") while act runs.</summary>
     public static List<string> Logged(System.Action act)
     {

@@ -38,7 +38,7 @@ public class MainMenu
 
         PlayerController pc = GameManager.Instance._Pub_PC;
         Assert.Equal(new Vector2(-8, 0), (Vector2)pc.transform.position);
-        Assert.True(GameManager._CanPlay && pc._Curr等级 == 0 && GameObject.Find("教程_场景1") != null);
+        Assert.True(GameManager._CanPlay && pc._Curr等级 == 0 && Game.Find("教程_场景1") != null);
         Assert.InRange(GameManager.Instance._GameTime, 1.9f, 2.1f);
         PlayerItemDataInfo saved = JsonUtility.FromJson<PlayerItemDataInfo>(PlayerPrefs.GetString("PlayerData"));
         Assert.Equal((0, 0f, -1), (saved._Player等级, saved._Player经验, saved._上香地图ID));
@@ -49,14 +49,14 @@ public class MainMenu
     public void M3_调息休整_SlidersSetVolumes_SavedAndRestoredByTheNextStart()
     {
         Game.Boot();
-        Game.Run("slide 音乐 0.3", "slide 音效 0.6", "click 调息休整");
+        Game.Run("slide 音乐 0.3", "slide 音效 0.6");
+        Assert.Contains("[audio] UI_点击", Game.Logged(() => Game.Run("click 调息休整")));
         Assert.Equal((0.3f, 0.6f), Volumes());
-        Assert.Equal("切换调息休整", GameObject.Find("菜单").GetComponent<Animator>().CurrentClipName);
-        Assert.Contains("UI_点击", EngineHost.PlayedAudio);
+        Assert.Equal("切换调息休整", Game.Find("菜单").GetComponent<Animator>().CurrentClipName);
 
         Game.Boot(keepSaves: true);
         Assert.Equal((0.3f, 0.6f), Volumes());
-        Assert.Equal(0.6f, GameObject.Find("音效").GetComponent<Slider>().value);
+        Assert.Equal(0.6f, Game.Find("音效").GetComponent<Slider>().value);
     }
 
     [Fact]
@@ -106,15 +106,15 @@ public class MainMenu
     {
         Game.Boot();
         Game.Run("click torvenex", "wait 0.5");
-        Text link = GameObject.Find("Link_torvenex").GetComponent<Text>();
-        Assert.True(EngineHost.IsVisible(link) && GameObject.Find("Link_zaltatix") == null);
+        Text link = Game.Find("Link_torvenex").GetComponent<Text>();
+        Assert.True(EngineHost.IsVisible(link) && Game.Find("Link_zaltatix") == null);
 
         List<string> log = Game.Logged(() => Game.Run("click Link_torvenex", "wait 0.5"));
         Assert.Contains("[OpenURL] https://creator.example/space/1002", log);
         Assert.True(EngineHost.IsVisible(link));
         Game.Run("click", "wait 0.5");
         Assert.False(EngineHost.IsVisible(link));
-        Assert.True(EngineHost.IsVisible(GameObject.Find("torvenex").GetComponent<Text>()));
+        Assert.True(EngineHost.IsVisible(Game.Find("torvenex").GetComponent<Text>()));
     }
 
     [Fact]
@@ -164,7 +164,7 @@ public class MainMenu
         Game.Run("click 开始游戏", "wait 2");
         PlayerController pc = GameManager.Instance._Pub_PC;
         Assert.Equal(new Vector2(-4, 0), (Vector2)pc.transform.position);
-        Assert.True(pc._Curr等级 == 1 && GameObject.Find("教程_场景1") == null);
+        Assert.True(pc._Curr等级 == 1 && Game.Find("教程_场景1") == null);
     }
 
     [Fact]
@@ -178,7 +178,7 @@ public class MainMenu
         List<string> log = Game.Logged(() => data.F_击败Boss("无名小妖"));
         Assert.Contains("击败Bosss失败<<无名小妖>>", log);
         Assert.Equal(saved, PlayerPrefs.GetString("PlayerData"));
-        Assert.DoesNotContain(EngineHost.VisibleTexts(), t => t.text == "无名小妖");
+        Assert.DoesNotContain("无名小妖", GameHost.View());
         Assert.True(data.F_判断Boss是否已经击败("无名小妖"));
         Assert.False(data.F_判断Boss是否已经击败("幽魂"));
     }

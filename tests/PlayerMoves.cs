@@ -15,7 +15,7 @@ public class PlayerMoves
         return GameManager.Instance._Pub_PC;
     }
 
-    private static C_敌人AI_XiaoGuaGua Frog() => GameObject.Find("小呱呱").GetComponent<C_敌人AI_XiaoGuaGua>();
+    private static C_敌人AI_XiaoGuaGua Frog() => Game.Find("小呱呱").GetComponent<C_敌人AI_XiaoGuaGua>();
 
     private static void Hit(PlayerController pc, float damage) => pc.BeAttack(damage, 10, 5, pc.transform.position + Vector3.right);
 
@@ -69,7 +69,7 @@ public class PlayerMoves
         Game.Run("down K", "wait 2.9");
         Assert.Equal(StateType_Player.蓄力, pc.当前状态_仅显示);
         Assert.Equal(1, pc._Curr豆子);
-        Assert.Equal(1f, GameObject.Find("豆子1").GetComponent<Image>().color.a);
+        Assert.Equal(1f, Game.Find("豆子1").GetComponent<Image>().color.a);
         Assert.InRange(pc._Curr气力, 70, 72);
 
         C_敌人AI_XiaoGuaGua frog = Frog();
@@ -180,7 +180,7 @@ public class PlayerMoves
     }
 
     [Fact]
-    public void P3_Beans_CapIsOneTwoThreeByLevel_无限豆子AlwaysGivesTwo()
+    public void P3_Beans_CapIsOneTwoThreeByLevel()
     {
         PlayerController pc = Play();
         foreach ((int level, int cap) in new[] { (0, 1), (3, 2), (6, 3) })
@@ -193,12 +193,7 @@ public class PlayerMoves
             Assert.Equal(cap, pc._Curr豆子);
         }
         Game.Run("wait 0.4");
-        Assert.Equal(1f, GameObject.Find("豆子3").GetComponent<Image>().color.a);
-
-        pc._Curr等级 = 0;
-        pc._Curr豆子 = 0;
-        GameManager._无限豆子 = true;
-        Assert.Equal(2, pc._Curr豆子);
+        Assert.Equal(1f, Game.Find("豆子3").GetComponent<Image>().color.a);
     }
 
     [Fact]

@@ -24,7 +24,7 @@ public class PlayerState
         Game.Run("down D");
         for (int i = 0; i < 500 && pc.transform.position.x < x; i++)
         {
-            Game.Run(Time.timeScale == 0 ? "key X" : "wait 0.02", "wait 0.2");
+            Game.Run(Time.timeScale == 0 ? "key Space" : "wait 0.02", "wait 0.2");
         }
         Game.Run("up D");
     }
@@ -44,7 +44,7 @@ public class PlayerState
         Assert.Equal("喝酒", pc._Ani.CurrentClipName);
         Assert.Equal(90f, pc._Curr生命);
         Assert.Equal(3, pc._Curr酒);
-        Assert.Equal(0.75f, GameManager.Instance._UI_InGame.GetComponentInChildren<UI_InGame_Main>()._能量条_酒._Img_实.fillAmount);
+        Assert.Equal(0.75f, Object.FindObjectOfType<UI_InGame_Main>()._能量条_酒._Img_实.fillAmount);
 
         Game.Run("wait 0.7", "key R", "wait 0.7", "key R", "wait 0.7", "key R", "wait 0.7");
         Assert.Equal(0, pc._Curr酒);
@@ -58,7 +58,7 @@ public class PlayerState
     public void P9_Immobilize_U_FreezesTheNearestEnemy_AndCoolsDown()
     {
         PlayerController pc = Start(定身术教程: true);
-        Image img = GameManager.Instance._UI_InGame.GetComponentInChildren<UI_InGame_Main>()._Img_定身术;
+        Image img = Object.FindObjectOfType<UI_InGame_Main>()._Img_定身术;
         Assert.True(img.gameObject.activeInHierarchy);
         WalkRightTo(pc, -6);
         Game.Run("key U");
@@ -151,9 +151,8 @@ public class PlayerState
         }
         Assert.Equal(0f, pc._Curr气力, 3);
 
-        Game.Run("key L");
+        Assert.Contains("[audio] 力竭", Game.Logged(() => Game.Run("key L")));
         Assert.Equal(StateType_Player.正常移动, pc.当前状态_仅显示);
-        Assert.Equal("力竭", EngineHost.PlayedAudio[^1]);
         Game.Run("wait 0.5");
         Assert.Equal(0f, pc._Curr气力, 3);
         Game.Run("wait 1");
@@ -166,7 +165,7 @@ public class PlayerState
     public void P12_Xp_AKillGivesXp_AFullBarLevelsUp_AndIsSaved()
     {
         PlayerController pc = Start();
-        UI_InGame_Main ui = GameManager.Instance._UI_InGame.GetComponentInChildren<UI_InGame_Main>();
+        UI_InGame_Main ui = Object.FindObjectOfType<UI_InGame_Main>();
         Game.Run("click 10倍攻击");
         WalkRightTo(pc, 0);
         for (int i = 0; i < 12 && Saved()._Player经验 == 0; i++)
@@ -190,7 +189,7 @@ public class PlayerState
     public void P12_Xp_AtTheTopLevelChangesNothing()
     {
         PlayerController pc = Start();
-        UI_InGame_Main ui = GameManager.Instance._UI_InGame.GetComponentInChildren<UI_InGame_Main>();
+        UI_InGame_Main ui = Object.FindObjectOfType<UI_InGame_Main>();
         for (int i = 0; i < 20 && pc._Curr等级 < 7; i++)
         {
             Game.Run("click 快速升级");

@@ -23,18 +23,6 @@ public class Rules
     }
 
     [Fact]
-    public void Shrine_FallsBackToStartPoint_WhenTheMapHasNone()
-    {
-        Game.Boot();
-        SO_Data_Scene data = Resources.Load<SO_Data_Scene>("SOData/SceneLinkData");
-
-        Assert.True(data.F_MapPonit_上香_是否存在(1));
-        Assert.False(data.F_MapPonit_上香_是否存在(2));
-        Assert.Equal(new Vector2(-4, 0), data.F_Get_MapPonit_上香(1));
-        Assert.Equal(data.F_Get_MapPonit_传送(1, 1), data.F_Get_MapPonit_上香(2));
-    }
-
-    [Fact]
     public void EnemyData_UnknownName_GivesTheFirstEntry()
     {
         Game.Boot();

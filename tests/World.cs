@@ -17,7 +17,7 @@ public class World
 
     private static ItemUI_能量条 Gourd => Object.FindObjectOfType<UI_InGame_Main>()._能量条_酒;
 
-    private static Text Label(string name) => GameObject.Find(name).GetComponent<Text>();
+    private static Text Label(string name) => Game.Find(name).GetComponent<Text>();
 
     /// <summary>Starts the game from the menu.</summary>
     private static void Start(bool keepSaves = false)
@@ -160,8 +160,8 @@ public class World
         Assert.Equal(1f, Time.timeScale);
         Assert.True(GameManager._CanPlay);
         Game.Run("wait 1");
-        Assert.False(GameObject.Find("教程_场景1").transform.Find("土地").gameObject.activeSelf);
-        Assert.NotNull(GameObject.Find("烟雾爆炸特效(Clone)"));
+        Assert.False(Game.Find("教程_场景1").transform.Find("土地").gameObject.activeSelf);
+        Assert.NotNull(Game.Find("烟雾爆炸特效(Clone)"));
 
         PC.transform.position = new Vector3(8.5f, 0);
         Game.Run("key D 20");
@@ -172,7 +172,7 @@ public class World
         }
         Assert.True(GameManager._CanPlay);
         Assert.True(Saved._教程_定身术教程);
-        Assert.True(EngineHost.IsVisible(GameObject.Find("定身术").GetComponent<Image>()));
+        Assert.True(EngineHost.IsVisible(Game.Find("定身术").GetComponent<Image>()));
     }
 
     [Fact]
@@ -189,7 +189,7 @@ public class World
 
         Start(keepSaves: true);
         Assert.False(EngineHost.IsVisible(Label("章节名")));
-        Assert.Null(GameObject.Find("教程_场景1"));
+        Assert.Null(Game.Find("教程_场景1"));
         Game.Run("key D 70");
         Assert.True(GameManager._CanPlay);
     }
@@ -248,7 +248,7 @@ public class World
     public void W9_Camera_FollowsInsideTheBounds_Parallax_Shake()
     {
         Start();
-        Transform cameraPos = GameObject.Find("CameraPos").transform;
+        Transform cameraPos = Game.Find("CameraPos").transform;
         float halfWidth = Camera.main.orthographicSize * Camera.main.aspect;
         GameSceneController.F_屏幕震动();
         Game.Run("wait 0.1");
@@ -261,9 +261,9 @@ public class World
         Game.Run("wait 0.1");
         float x = PC.transform.position.x;
         Assert.Equal(new Vector3(x, 0, -15), cameraPos.position);
-        Assert.Equal(-0.2f * x, GameObject.Find("前景层").transform.position.x, 3);
-        Assert.Equal(-0.12f * x, GameObject.Find("背景层近").transform.position.x, 3);
-        Assert.Equal(-0.05f * x, GameObject.Find("背景层远").transform.position.x, 3);
+        Assert.Equal(-0.2f * x, Game.Find("前景层").transform.position.x, 3);
+        Assert.Equal(-0.12f * x, Game.Find("背景层近").transform.position.x, 3);
+        Assert.Equal(-0.05f * x, Game.Find("背景层远").transform.position.x, 3);
 
         PC.transform.position = new Vector3(29, 0);
         Game.Run("wait 0.1");
@@ -287,22 +287,24 @@ public class World
     [Fact]
     public void W11_MusicAndEffects_PauseSilencesOnlyEffects()
     {
-        Start();
-        Assert.Equal(new[] { "云宫迅音", "UI_点击", "黑神话_悟空_BGM" }, EngineHost.PlayedAudio);
-        Game.Run("key J", "wait 0.3");
-        Assert.Equal("轻击", EngineHost.PlayedAudio[^1]);
+        Assert.Equal("[audio] 云宫迅音", Audio(() => Game.Boot()).Last());
+        Assert.Equal(new[] { "[audio] UI_点击", "[audio] 黑神话_悟空_BGM" }, Audio(() => Game.Run("click 开始游戏", "wait 2")));
+        Assert.Equal(new[] { "[audio] 轻击" }, Audio(() => Game.Run("key J", "wait 0.3")));
 
         AudioClip effect = new AudioClip { name = "效果" }, music = new AudioClip { name = "音乐" };
         Game.Run("key Esc");
         Assert.True(AudioListener.pause);
-        AudioManager.Instance.F_Play_SFX(effect);
-        AudioManager.Instance.F_Play_BGM(music);
-        AudioManager.Instance.F_Play_UI_点击();
-        Assert.Equal(new[] { "音乐", "UI_点击" }, EngineHost.PlayedAudio.TakeLast(2));
+        Assert.Equal(new[] { "[audio] 音乐", "[audio] UI_点击" }, Audio(() =>
+        {
+            AudioManager.Instance.F_Play_SFX(effect);
+            AudioManager.Instance.F_Play_BGM(music);
+            AudioManager.Instance.F_Play_UI_点击();
+        }));
 
         Game.Run("click 继续游戏");
         Assert.False(AudioListener.pause);
-        AudioManager.Instance.F_Play_SFX(effect);
-        Assert.Equal("效果", EngineHost.PlayedAudio[^1]);
+        Assert.Equal(new[] { "[audio] 效果" }, Audio(() => AudioManager.Instance.F_Play_SFX(effect)));
     }
+
+    private static string[] Audio(System.Action act) => Game.Logged(act).Where(line => line.StartsWith("[audio]")).ToArray();
 }

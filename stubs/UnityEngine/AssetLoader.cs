@@ -1,7 +1,6 @@
 // Stand-in for Unity's prefab and scene deserialization: builds object trees from the .prefab.json and .scene.json files.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using System.Text.Json.Nodes;
 
@@ -23,29 +22,14 @@ namespace UnityEngine
 				return known;
 			}
 			Type found = null;
-			try
-			{
-				Assembly.Load("Assembly-CSharp");
-			}
-			catch (IOException)
-			{
-			}
+			Assembly.Load("Assembly-CSharp");
 			List<Assembly> assemblies = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
 			assemblies.Sort((a, b) => Rank(a).CompareTo(Rank(b)));
 			foreach (Assembly asm in assemblies)
 			{
-				Type[] types;
-				try
+				foreach (Type t in asm.GetTypes())
 				{
-					types = asm.GetTypes();
-				}
-				catch (ReflectionTypeLoadException e)
-				{
-					types = e.Types;
-				}
-				foreach (Type t in types)
-				{
-					if (t != null && (t.Name == name || t.FullName == name))
+					if (t.Name == name || t.FullName == name)
 					{
 						found = t;
 						break;
@@ -80,7 +64,7 @@ namespace UnityEngine
 		}
 
 		// The prefab asset (Engine.AssetMode: not in the world, never awake).
-		internal static GameObject BuildPrefab(JsonObject root, string label)
+		internal static GameObject BuildPrefab(JsonObject root)
 		{
 			Preload(root);
 			bool wasAsset = Engine.AssetMode;
@@ -92,10 +76,6 @@ namespace UnityEngine
 				b.Ctx = new SerialJson.Context { AnyMember = true, FindRef = path => FindInTree(go, path) };
 				SetFields(b);
 				return go;
-			}
-			catch (Exception e)
-			{
-				throw new InvalidDataException($"prefab \"{label}\": {e.Message}", e);
 			}
 			finally
 			{
@@ -167,10 +147,6 @@ namespace UnityEngine
 						}
 					}
 				}
-			}
-			catch (Exception e)
-			{
-				throw new InvalidDataException($"scene \"{file}\": {e.Message}", e);
 			}
 			finally
 			{

@@ -63,15 +63,11 @@ namespace UnityEngine
 
 		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
-		public override string ToString() => $"{name} ({GetType().Name})";
-
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, false, Vector3.zero);
 
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Instantiate(original, parent, false, Vector3.zero);
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Instantiate(original, null, true, position);
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.Instantiate(original, parent, true, position);
 
 		public static void Destroy(Object obj, float t = 0f)
 		{
@@ -104,14 +100,9 @@ namespace UnityEngine
 		internal bool _activeSelf = true;
 		internal bool _isAsset;
 		internal bool _dontDestroyOnLoad;
-		internal bool _pendingDestroy;
 
 		public string tag = "Untagged";
 		public int layer;
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name)
 		{
@@ -141,8 +132,6 @@ namespace UnityEngine
 			_activeSelf = value;
 			Engine.ActiveChanged(this, wasActive);
 		}
-
-		public bool CompareTag(string value) => tag == value;
 
 		public T GetComponent<T>()
 		{
@@ -200,24 +189,6 @@ namespace UnityEngine
 			return default;
 		}
 
-		public T GetComponentInChildren<T>()
-		{
-			T c = GetComponent<T>();
-			if (c != null)
-			{
-				return c;
-			}
-			foreach (Transform child in _transform._children)
-			{
-				c = child.gameObject.GetComponentInChildren<T>();
-				if (c != null)
-				{
-					return c;
-				}
-			}
-			return default;
-		}
-
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
 		public Component AddComponent(Type type)
@@ -239,18 +210,6 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.WorldObjects())
 			{
 				if (go.tag == tag && go.activeInHierarchy)
-				{
-					return go;
-				}
-			}
-			return null;
-		}
-
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in Engine.WorldObjects())
-			{
-				if (go.name == name && go.activeInHierarchy)
 				{
 					return go;
 				}
@@ -283,25 +242,16 @@ namespace UnityEngine
 			}
 		}
 
-		public string tag
-		{
-			get => _gameObject.tag;
-			set => _gameObject.tag = value;
-		}
 
-		public bool CompareTag(string value) => _gameObject.tag == value;
+		public string tag => _gameObject.tag;
 
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();
-
-		public Component GetComponent(Type type) => _gameObject.GetComponent(type);
 
 		public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
 
 		public bool TryGetComponent<T>(out T component) => _gameObject.TryGetComponent(out component);
 
 		public T GetComponentInParent<T>() => _gameObject.GetComponentInParent<T>();
-
-		public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
 	}
 
 	public class Behaviour : Component
@@ -344,11 +294,6 @@ namespace UnityEngine
 			{
 				routine._stopped = true;
 			}
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			Engine.StopCoroutines(this, routine);
 		}
 
 		public void Invoke(string methodName, float time)

@@ -11,11 +11,9 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None,
 		Escape,
 		Space,
-		Return,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		A, D, E, I, J, K, L, O, R, S, U, W,
 		UpArrow,
 		DownArrow,
 		LeftArrow,
@@ -171,12 +169,6 @@ namespace UnityEngine
 
 		/// <summary>Every object of the world, in creation order.</summary>
 		public static IEnumerable<GameObject> Objects => Engine.WorldObjects();
-
-		public static Action<string> LogWriter
-		{
-			get => Engine._logWriter;
-			set => Engine._logWriter = value;
-		}
 	}
 
 	internal static partial class Engine
@@ -184,7 +176,6 @@ namespace UnityEngine
 		internal static bool AssetMode;
 		internal static int FrameCount;
 		internal static readonly List<Exception> _exceptions = new List<Exception>();
-		internal static Action<string> _logWriter = line => Console.Error.WriteLine(line);
 
 		private static readonly List<GameObject> _objects = new List<GameObject>();
 		private static readonly List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
@@ -205,7 +196,7 @@ namespace UnityEngine
 
 		internal static void Log(string line)
 		{
-			_logWriter?.Invoke(line);
+			Console.Error.WriteLine(line);
 		}
 
 		internal static void Reset()
@@ -264,19 +255,6 @@ namespace UnityEngine
 			foreach (GameObject go in _objects)
 			{
 				if (!go._destroyed && go.activeInHierarchy)
-				{
-					list.AddRange(go._components.Where(c => !c._destroyed).OfType<T>());
-				}
-			}
-			return list;
-		}
-
-		internal static IEnumerable<T> AllComponentsIncludingInactive<T>()
-		{
-			List<T> list = new List<T>();
-			foreach (GameObject go in _objects)
-			{
-				if (!go._destroyed)
 				{
 					list.AddRange(go._components.Where(c => !c._destroyed).OfType<T>());
 				}
@@ -539,17 +517,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach (Coroutine co in _coroutines)
-			{
-				if (co._owner == (object)owner && (routine == null || co._stack.Contains(routine)))
-				{
-					co._stopped = true;
-				}
-			}
-		}
-
 		private static void Step(Coroutine co)
 		{
 			co._resumeTime = -1f;
@@ -653,10 +620,6 @@ namespace UnityEngine
 			if (obj == null)
 			{
 				return;
-			}
-			if (obj is GameObject go)
-			{
-				go._pendingDestroy = true;
 			}
 			_destroys.Add((obj, Time.time + delay));
 		}

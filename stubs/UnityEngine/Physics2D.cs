@@ -1,6 +1,6 @@
-// Stand-in for Unity's 2D physics (Rigidbody2D, Collider2D, BoxCollider2D, CircleCollider2D, Collision2D, LayerMask,
-// Physics2D queries and RaycastHit2D): bodies moved at each fixed step without gravity, overlaps of axis-aligned boxes
-// and circles, trigger enter / exit and collision enter / stay messages, no push-apart.
+// Stand-in for Unity's 2D physics (Rigidbody2D, Collider2D, BoxCollider2D, Collision2D, LayerMask,
+// Physics2D queries and RaycastHit2D): bodies moved at each fixed step without gravity, overlaps of axis-aligned boxes,
+// trigger enter / exit and collision enter / stay messages, no push-apart.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -173,17 +173,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-
-		internal override Physics2D.Shape _Shape()
-		{
-			Vector3 s = transform.lossyScale;
-			return Physics2D.Shape.Circle(_Center(), radius * Math.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)));
-		}
-	}
-
 	/// <summary>What a collision message says about the other side.</summary>
 	public class Collision2D
 	{
@@ -258,22 +247,16 @@ namespace UnityEngine
 
 		internal readonly struct Shape
 		{
-			public readonly bool IsCircle;
 			public readonly Vector2 Center;
 			public readonly Vector2 Half;
-			public readonly float Radius;
 
-			private Shape(bool circle, Vector2 center, Vector2 half, float radius)
+			private Shape(Vector2 center, Vector2 half)
 			{
-				IsCircle = circle;
 				Center = center;
 				Half = half;
-				Radius = radius;
 			}
 
-			public static Shape Box(Vector2 center, Vector2 half) => new Shape(false, center, half, 0f);
-
-			public static Shape Circle(Vector2 center, float radius) => new Shape(true, center, Vector2.zero, radius);
+			public static Shape Box(Vector2 center, Vector2 half) => new Shape(center, half);
 		}
 
 		internal static void Install()
@@ -288,10 +271,6 @@ namespace UnityEngine
 
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
 		{
-			if (layer1 < 0 || layer1 >= 32 || layer2 < 0 || layer2 >= 32)
-			{
-				throw new ArgumentOutOfRangeException(nameof(layer1), "layers are 0 to 31");
-			}
 			s_ignored[layer1, layer2] = ignore;
 			s_ignored[layer2, layer1] = ignore;
 		}
@@ -442,45 +421,14 @@ namespace UnityEngine
 
 		private static bool Overlap(Shape a, Shape b)
 		{
-			if (!a.IsCircle && !b.IsCircle)
-			{
-				return Math.Abs(a.Center.x - b.Center.x) < a.Half.x + b.Half.x
-					&& Math.Abs(a.Center.y - b.Center.y) < a.Half.y + b.Half.y;
-			}
-			if (a.IsCircle && b.IsCircle)
-			{
-				float r = a.Radius + b.Radius;
-				return (a.Center - b.Center).sqrMagnitude < r * r;
-			}
-			Shape box = a.IsCircle ? b : a;
-			Shape circle = a.IsCircle ? a : b;
-			Vector2 nearest = new Vector2(
-				Mathf.Clamp(circle.Center.x, box.Center.x - box.Half.x, box.Center.x + box.Half.x),
-				Mathf.Clamp(circle.Center.y, box.Center.y - box.Half.y, box.Center.y + box.Half.y));
-			return (circle.Center - nearest).sqrMagnitude < circle.Radius * circle.Radius;
+			return Math.Abs(a.Center.x - b.Center.x) < a.Half.x + b.Half.x
+				&& Math.Abs(a.Center.y - b.Center.y) < a.Half.y + b.Half.y;
 		}
 
 		/// <summary>Distance along the unit direction at which the segment enters the shape (0 when it starts inside).</summary>
 		private static bool Cast(Shape s, Vector2 origin, Vector2 dir, float maxDistance, out float distance)
 		{
 			distance = 0f;
-			if (s.IsCircle)
-			{
-				Vector2 m = origin - s.Center;
-				float c = m.sqrMagnitude - s.Radius * s.Radius;
-				if (c <= 0f)
-				{
-					return true;
-				}
-				float b = m.x * dir.x + m.y * dir.y;
-				float disc = b * b - c;
-				if (b > 0f || disc < 0f)
-				{
-					return false;
-				}
-				distance = -b - MathF.Sqrt(disc);
-				return distance <= maxDistance;
-			}
 			float tMin = 0f, tMax = maxDistance;
 			if (!Slab(origin.x, dir.x, s.Center.x - s.Half.x, s.Center.x + s.Half.x, ref tMin, ref tMax)
 				|| !Slab(origin.y, dir.y, s.Center.y - s.Half.y, s.Center.y + s.Half.y, ref tMin, ref tMax))

@@ -1,7 +1,5 @@
 // Stand-in for Unity's rendering and audio components (Camera, SpriteRenderer, ParticleSystem, AudioSource, AudioClip,
 // AudioListener, CanvasGroup, Sprite): no screen and no sound device; played clips and particle bursts are logged.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public class Camera : Behaviour
@@ -33,11 +31,7 @@ namespace UnityEngine
 			set => _orthographicSize = value;
 		}
 
-		public float aspect
-		{
-			get => _aspect;
-			set => _aspect = value;
-		}
+		public float aspect => _aspect;
 
 		// Orthographic view centred on the camera: its height is 2 * orthographicSize world units, its width that times aspect,
 		// spread over a 1920x1080 screen whose origin is the bottom left corner. z is the distance in front of the camera.
@@ -76,28 +70,19 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public AudioClip()
-		{
-		}
 	}
 
 	public class Sprite : Object
 	{
-		public Sprite()
-		{
-		}
 	}
 
 	public class AudioListener : Behaviour
 	{
 		public static bool pause { get; set; }
 
-		internal static readonly List<string> Played = new List<string>();
-
 		internal static void Install()
 		{
 			pause = false;
-			Played.Clear();
 		}
 	}
 
@@ -145,7 +130,6 @@ namespace UnityEngine
 			{
 				return;
 			}
-			AudioListener.Played.Add(clip.name);
 			Engine.Log("[audio] " + clip.name);
 		}
 	}
@@ -166,11 +150,5 @@ namespace UnityEngine
 			get => _blocksRaycasts;
 			set => _blocksRaycasts = value;
 		}
-	}
-
-	public static partial class EngineHost
-	{
-		// Names of the clips played since the world was reset, in order (what a sound device would have heard).
-		public static IReadOnlyList<string> PlayedAudio => AudioListener.Played;
 	}
 }

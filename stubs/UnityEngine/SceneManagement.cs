@@ -103,11 +103,6 @@ namespace UnityEngine.SceneManagement
 			Request(sceneBuildIndex, null, true);
 		}
 
-		public static void LoadScene(string sceneName)
-		{
-			Request(ProjectSettings.Scenes.IndexOf(sceneName), sceneName, true);
-		}
-
 		public static AsyncOperation LoadSceneAsync(string sceneName) => Request(ProjectSettings.Scenes.IndexOf(sceneName), sceneName, false);
 
 		static AsyncOperation Request(int buildIndex, string label, bool now)

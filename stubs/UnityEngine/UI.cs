@@ -181,19 +181,5 @@ namespace UnityEngine
 			}
 			return alpha > 0f;
 		}
-
-		// Every visible Text with something written in it, in creation order.
-		public static List<Text> VisibleTexts()
-		{
-			List<Text> texts = new List<Text>();
-			foreach (Text text in Engine.AllComponents<Text>())
-			{
-				if (!string.IsNullOrWhiteSpace(text.text) && IsVisible(text))
-				{
-					texts.Add(text);
-				}
-			}
-			return texts;
-		}
 	}
 }
