@@ -169,7 +169,7 @@ namespace UnityEngine
 		internal override Physics2D.Shape _Shape()
 		{
 			Vector3 s = transform.lossyScale;
-			return Physics2D.Shape.Box(_Center(), new Vector2(Mathf.Abs(size.x * s.x) / 2f, Mathf.Abs(size.y * s.y) / 2f));
+			return new Physics2D.Shape(_Center(), new Vector2(Mathf.Abs(size.x * s.x) / 2f, Mathf.Abs(size.y * s.y) / 2f));
 		}
 	}
 
@@ -250,13 +250,11 @@ namespace UnityEngine
 			public readonly Vector2 Center;
 			public readonly Vector2 Half;
 
-			private Shape(Vector2 center, Vector2 half)
+			public Shape(Vector2 center, Vector2 half)
 			{
 				Center = center;
 				Half = half;
 			}
-
-			public static Shape Box(Vector2 center, Vector2 half) => new Shape(center, half);
 		}
 
 		internal static void Install()
@@ -278,7 +276,7 @@ namespace UnityEngine
 		/// <summary>Active enabled colliders (triggers too) on the mask's layers that overlap the box (no rotation: angle is not used).</summary>
 		public static Collider2D[] OverlapBoxAll(Vector2 point, Vector2 size, float angle, int layerMask)
 		{
-			Shape box = Shape.Box(point, new Vector2(Mathf.Abs(size.x) / 2f, Mathf.Abs(size.y) / 2f));
+			Shape box = new Shape(point, new Vector2(Mathf.Abs(size.x) / 2f, Mathf.Abs(size.y) / 2f));
 			return LiveColliders()
 				.Where(c => InMask(c, layerMask) && Overlap(box, c._Shape()))
 				.ToArray();
