@@ -146,7 +146,15 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			bool goOn = GameHost.Command(line.Trim());
+			bool goOn = true;
+			try
+			{
+				goOn = GameHost.Command(line.Trim());
+			}
+			catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+			{
+				Console.WriteLine($"bad command: {e.Message}"); // a missing argument, or a number or key name that does not parse
+			}
 			Console.WriteLine($"> {line.Trim()}");
 			Console.WriteLine(GameHost.View());
 			if (!goOn)

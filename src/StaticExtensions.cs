@@ -30,7 +30,7 @@ public static class StaticExtensions
         for (int i = 0; i < l; i++)
         {
             // 生成一个随机索引
-            int randomIndex = Random.Range(0, l);
+            int randomIndex = Random.Range(i, l);
 
             // 交换元素
             T temp = list[i];

@@ -142,6 +142,24 @@ public class Enemies
     }
 
     [Fact]
+    public void 狼弓手_AfterAHit_StandsStill_ThenWalksTowardAFarPlayer()
+    {
+        Begin();
+        C_敌人AI_LangGongShou archer = Alone<C_敌人AI_LangGongShou>("狼弓手");
+        GameManager._无敌 = true;
+        archer.BeAttack(1, 0, 10, archer.transform.position - new Vector3(1, 0, 0));
+        Game.Run("wait 0.5");
+        float x = archer.transform.position.x;
+        Game.Run("wait 1.5");
+        Assert.InRange(archer.transform.position.x - x, -0.05f, 0.05f);
+
+        Pc.transform.position = archer.transform.position + new Vector3(5, 0, 0);
+        Assert.True(Until(() => archer._Is追击中, 2));
+        Pc.transform.position = archer.transform.position - new Vector3(40, 0, 0);
+        Assert.True(Until(() => archer.transform.position.x < x - 2, 8));
+    }
+
+    [Fact]
     public void E4_幽魂_BarAndBattleMusic_Attacks_DiesToVictory_ListenersHear()
     {
         Begin(map2: true);

@@ -198,7 +198,7 @@ public class C_敌人AI_幽魂_金池 : C_敌人AI_幽魂
 
         Debug.LogError(atk_生命);
 
-        if (!_已经飞升 && _Data._CurrHP - atk_生命 <= _Data._MaxHP * 0.5f)
+        if (!_已经飞升 && _Data._CurrHP - atk_生命 <= _Data._MaxHP * 0.5f && _Data._CurrHP - atk_生命 > 0)
         {
             _Data._CurrHP -= atk_生命;
             _已经飞升 = true;
@@ -213,7 +213,7 @@ public class C_敌人AI_幽魂_金池 : C_敌人AI_幽魂
 
     public void F_接触僵尸_回复生命()
     {
-        _Data._CurrHP += _Data._MaxHP * 0.075f;
+        _Data._CurrHP = Mathf.Clamp(_Data._CurrHP + _Data._MaxHP * 0.075f, 0, _Data._MaxHP);
         _UI_BossHP.F_SetVal(_Data._CurrHP, _Data._MaxHP);
     }
 }

@@ -133,6 +133,7 @@ namespace DG.Tweening
 	{
 		private readonly List<Tween> _items = new List<Tween>();
 		private int _index;
+		internal UnityEngine.Object target;
 
 		public Sequence Append(Tween tween)
 		{
@@ -149,7 +150,8 @@ namespace DG.Tweening
 			return this;
 		}
 
-		internal override bool Targets(UnityEngine.Object target) => _items.Exists(t => t.Targets(target));
+		// A sequence has no target of its own (the tweens inside it keep theirs) until SetTarget gives it one.
+		internal override bool Targets(UnityEngine.Object target) => ReferenceEquals(this.target, target);
 
 		internal override bool TargetGone() => _items.Exists(t => t.TargetGone());
 
@@ -211,7 +213,7 @@ namespace DG.Tweening
 			_tweens.RemoveAll(t => t.killed || t.nested || t.finished);
 		}
 
-		// Kills the running tweens (and the sequences holding one) that move target; complete first sends them to their end.
+		// Kills the running tweens that move target, and the sequences set on it; complete first sends them to their end.
 		internal static int Kill(UnityEngine.Object target, bool complete)
 		{
 			int count = 0;
@@ -257,6 +259,12 @@ namespace DG.Tweening
 		{
 			tween.unscaled = isIndependentUpdate;
 			return tween;
+		}
+
+		public static Sequence SetTarget(this Sequence sequence, UnityEngine.Object target)
+		{
+			sequence.target = target;
+			return sequence;
 		}
 
 		public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween

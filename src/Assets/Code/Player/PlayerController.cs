@@ -381,7 +381,7 @@ public class PlayerController : MonoBehaviour, IBeAttack
         _m攻击力 = 等级数据._攻击力;
         _蓄力额外速度 = 等级数据._蓄力额外速度;
         _mMax下一级所需经验 = 等级数据._下一级所需经验;
-        _mMax蓄力 = _m棍势_一段;
+        _mMax蓄力 = new[] { _m棍势_一段, _m棍势_二段, _m棍势_三段 }[Mathf.Clamp(_mCurr豆子, 0, F_获取当前豆子上限() - 1)];
         _mCurr蓄力 = 0;
         _Curr酒 = _Curr酒;
         if (!游戏中升级)

@@ -124,6 +124,7 @@ public class UI_InGame_教程 : MonoBehaviour
         Time.timeScale = 1f;
         GameManager._CanPlay = true;
         yield return null;
+        _CanNext = false;
         _CG.alpha = 0f;
         _CG.blocksRaycasts = false;
         this.gameObject.SetActive(false);

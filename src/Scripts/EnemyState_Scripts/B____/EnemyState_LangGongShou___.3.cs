@@ -18,7 +18,7 @@ public class EnemyState_LangGongShou_追击 : EnemyStateBase_LangGongShou
         Vector2 dir = _Mono._Tsf_玩家.position;
         if (Vector2.Distance(_StartPos, dir) > 35f)
         {
-            _靠近玩家 = false;
+            _靠近玩家 = true;
             _Mono._Ani.Play("移动");
             _targetPos = dir + new Vector2(((dir.x < _StartPos.x) ? 1 : -1) * Random.Range(1.5f, 25f), Random.Range(-0.5f, 0.5f));
             _Mono.transform.localScale = new Vector3(dir.x > _StartPos.x ? 1 : -1, 1, 1);

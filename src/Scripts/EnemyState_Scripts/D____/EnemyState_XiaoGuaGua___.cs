@@ -25,6 +25,7 @@ public class EnemyState_XiaoGuaGua_站立 : EnemyStateBase_XiaoGuaGua
         if (_Mono._Is追击中 && _Timer >= _MaxTimer2)
         {
             _Mono.ChangeState(StateType_Enemy_XiaoGuai.追击);
+            return;
         }
         if (_Timer >= _MaxTimer)
         {

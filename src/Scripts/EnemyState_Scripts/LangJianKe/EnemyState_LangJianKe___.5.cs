@@ -21,6 +21,7 @@ public class EnemyState_LangJianKe_站立 : EnemyStateBase_LangJianKe
         if (_Mono._Is追击中)
         {
             _Mono.ChangeState(StateType_Enemy_XiaoGuai.追击);
+            return;
         }
         if (_Timer <= 0)
         {

@@ -116,7 +116,7 @@ public class UI_InGame_Main : MonoBehaviour
             _C_蓄力._豆子锁2.SetActive(val < 6);
 
             _CG_等级.DOKill(false);
-            Sequence s = DOTween.Sequence();
+            Sequence s = DOTween.Sequence().SetTarget(_CG_等级);
             s.Append(_CG_等级.DOFade(1, 0.3f));
             s.AppendInterval(3);
             s.Append(_CG_等级.DOFade(0, 0.3f));
@@ -135,7 +135,7 @@ public class UI_InGame_Main : MonoBehaviour
                 _能量条_经验.F_SetVal(curr, max);
 
                 _CG_经验.DOKill(false);
-                Sequence s = DOTween.Sequence();
+                Sequence s = DOTween.Sequence().SetTarget(_CG_经验);
                 s.Append(_CG_经验.DOFade(1, 0.3f));
                 s.AppendInterval(3);
                 s.Append(_CG_经验.DOFade(0, 0.3f));
