@@ -101,14 +101,14 @@ public abstract class C_敌人AI_Base<TStateName, TState> : MonoBehaviour, IBeAt
     {
         if (_EnemyInSceneID >= 0)
         {
-            _EnemyStrID = string.Format("敌人-{0}-{1}", MonoSingleton<MySceneManager>.Instance.F_GetCurrSceneID(), _EnemyInSceneID);
-            if (MonoSingleton<GameManager>.Instance.F_EnemyCanInit(_EnemyStrID) == false)
+            _EnemyStrID = string.Format("敌人-{0}-{1}", MySceneManager.Instance.F_GetCurrSceneID(), _EnemyInSceneID);
+            if (GameManager.Instance.F_EnemyCanInit(_EnemyStrID) == false)
             {
                 this.gameObject.SetActive(false);
             }
         }
 
-        ItemSO_Data_Enemy data = MonoSingleton<MyDataManager>.Instance._Data_Enemy.F_GetVal(_EnemyName);
+        ItemSO_Data_Enemy data = MyDataManager.Instance._Data_Enemy.F_GetVal(_EnemyName);
         _Data = new C_Enemy_Data(data);
 
         _Co2D_自身碰撞器 = GetComponent<Collider2D>();
@@ -190,9 +190,9 @@ public abstract class C_敌人AI_Base<TStateName, TState> : MonoBehaviour, IBeAt
     {
         if (_EnemyInSceneID >= 0)
         {
-            MonoSingleton<GameManager>.Instance.F_EnemyDie(_EnemyStrID);
+            GameManager.Instance.F_EnemyDie(_EnemyStrID);
         }
-        MonoSingleton<GameManager>.Instance.F_获得经验(_Data._击杀经验值);
+        GameManager.Instance.F_获得经验(_Data._击杀经验值);
     }
     public virtual void F_定身(float 时间)
     {

@@ -18,11 +18,11 @@ public class C_敌人AI_XiaoGuaGua : C_敌人AI_Base<StateType_Enemy_XiaoGuai, E
 
     public void F_Ani_Play_AudioC_小呱呱攻击()
     {
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_AudioC_小呱呱攻击);
+        AudioManager.Instance.F_Play_SFX(_AudioC_小呱呱攻击);
     }
     public void F_Ani_Play_AudioC_小呱呱死亡()
     {
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_AudioC_小呱呱死亡);
+        AudioManager.Instance.F_Play_SFX(_AudioC_小呱呱死亡);
     }
 
 
@@ -67,7 +67,7 @@ public class C_敌人AI_XiaoGuaGua : C_敌人AI_Base<StateType_Enemy_XiaoGuai, E
         _Is虚幻 = false;
 
 
-        _UI_HP = MonoSingleton<GameManager>.Instance.F_Get_ItemUI_EnemyHP();
+        _UI_HP = GameManager.Instance.F_Get_ItemUI_EnemyHP();
         _UI_HP._可见性 = false;
         _UI_HP.F_SetVal(_Data._CurrHP, _Data._MaxHP);
 

@@ -15,7 +15,7 @@ public class C_敌人AI_幽魂 : C_敌人AI_Base<StateType_Enemy_幽魂, EnemySt
         {
             if (_mUI_BossHP == null)
             {
-                _mUI_BossHP = MonoSingleton<GameManager>.Instance.F_Get_ItemUI_BossHP();
+                _mUI_BossHP = GameManager.Instance.F_Get_ItemUI_BossHP();
                 _mUI_BossHP._可见性 = false;
                 _mUI_BossHP.F_SetVal(_Data._CurrHP, _Data._MaxHP);
                 _mUI_BossHP.F_设置名字(_EnemyName);
@@ -43,7 +43,7 @@ public class C_敌人AI_幽魂 : C_敌人AI_Base<StateType_Enemy_幽魂, EnemySt
     private float _StartDrag;
     public void F_Ani_Play_攻击音效1()
     {
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_AudioC_攻击音效1);
+        AudioManager.Instance.F_Play_SFX(_AudioC_攻击音效1);
     }
     void Start()
     {
@@ -89,7 +89,7 @@ public class C_敌人AI_幽魂 : C_敌人AI_Base<StateType_Enemy_幽魂, EnemySt
             if (_已经触发BGM == false)
             {
                 _已经触发BGM = true;
-                MonoSingleton<AudioManager>.Instance.F_Play_BGM(MonoSingleton<AudioManager>.Instance._AudioC_云宫迅音_战斗);
+                AudioManager.Instance.F_Play_BGM(AudioManager.Instance._AudioC_云宫迅音_战斗);
             }
         }
     }
@@ -108,7 +108,7 @@ public class C_敌人AI_幽魂 : C_敌人AI_Base<StateType_Enemy_幽魂, EnemySt
     protected virtual void OnDestroy()
     {
         F_删除血条();
-        MonoSingleton<AudioManager>.Instance.F_Play_BGM(MonoSingleton<AudioManager>.Instance._AudioC_黑神话_悟空_BGM);
+        AudioManager.Instance.F_Play_BGM(AudioManager.Instance._AudioC_黑神话_悟空_BGM);
     }
     public void F_删除血条()
     {
@@ -163,8 +163,8 @@ public class C_敌人AI_幽魂_金池 : C_敌人AI_幽魂
     {
         base.F_添加状态();
         _FSM.states.Add(StateType_Enemy_幽魂.飞升, new EnemyState_金池_飞升().Init(this));
-        _AudioS_金池长老入场 = MonoSingleton<AudioManager>.Instance.F_GO_Play_SFX(_AudioC_金池长老入场);
-        MonoSingleton<GameManager>.Instance._Pub_PC._On_Die += F_销毁音效;
+        _AudioS_金池长老入场 = AudioManager.Instance.F_GO_Play_SFX(_AudioC_金池长老入场);
+        GameManager.Instance._Pub_PC._On_Die += F_销毁音效;
     }
     private bool _已经飞升;
     private bool _音效已经销毁;
@@ -180,7 +180,7 @@ public class C_敌人AI_幽魂_金池 : C_敌人AI_幽魂
     }
     protected override void OnDestroy()
     {
-        MonoSingleton<GameManager>.Instance._Pub_PC._On_Die -= F_销毁音效;
+        GameManager.Instance._Pub_PC._On_Die -= F_销毁音效;
         F_销毁音效();
         base.OnDestroy();
 
@@ -282,7 +282,7 @@ public class EnemyState_幽魂_攻击 : EnemyStateBase_幽魂
 
     public EnemyState_幽魂_攻击()
     {
-        _系数Data = MonoSingleton<MyDataManager>.Instance._Data_Enemy._Data_金池招式系数;    
+        _系数Data = MyDataManager.Instance._Data_Enemy._Data_金池招式系数;    
     }
 
 

@@ -19,11 +19,11 @@ public class C_教程 : MonoBehaviour
 
         if (_Enum_教程类型 == Enum_教程类型.场景1教程)
         {
-            _已触发教程 = MonoSingleton<MyDataManager>.Instance._PlayerData._教程_场景1教程;
+            _已触发教程 = MyDataManager.Instance._PlayerData._教程_场景1教程;
         }
         else if (_Enum_教程类型 == Enum_教程类型.定身术教程)
         {
-            _已触发教程 = MonoSingleton<MyDataManager>.Instance._PlayerData._教程_定身术教程;
+            _已触发教程 = MyDataManager.Instance._PlayerData._教程_定身术教程;
         }
 
         if (_已触发教程)
@@ -48,19 +48,19 @@ public class C_教程 : MonoBehaviour
             {
                 Debug.LogError("C_教程<<tag<<场景1教程");
 
-                MonoSingleton<MyDataManager>.Instance._PlayerData._教程_场景1教程 = true;
-                MonoSingleton<GameManager>.Instance.F_开始教程(Enum_教程类型.场景1教程);
+                MyDataManager.Instance._PlayerData._教程_场景1教程 = true;
+                GameManager.Instance.F_开始教程(Enum_教程类型.场景1教程);
             }
             else if (_Enum_教程类型 == Enum_教程类型.定身术教程)
             {
                 Debug.LogError("C_教程<<tag<<定身术教程");
 
-                MonoSingleton<MyDataManager>.Instance._PlayerData._教程_定身术教程 = true;
-                MonoSingleton<GameManager>.Instance.F_开始教程(Enum_教程类型.定身术教程);
+                MyDataManager.Instance._PlayerData._教程_定身术教程 = true;
+                GameManager.Instance.F_开始教程(Enum_教程类型.定身术教程);
             }
 
             Invoke("F_土地离开", 0.75f);
-            MonoSingleton<MyDataManager>.Instance.F_保存数据();
+            MyDataManager.Instance.F_保存数据();
 
         }
 

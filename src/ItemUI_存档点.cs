@@ -29,7 +29,7 @@ public class ItemUI_存档点 : ItemUIBase<ItemUI_存档点>
         if (!_m可见性) return;
         if (!GameManager._CanPlay) return;
 
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_AudioC_上香);
-        MonoSingleton<GameManager>.Instance.F_上香(true);
+        AudioManager.Instance.F_Play_SFX(_AudioC_上香);
+        GameManager.Instance.F_上香(true);
     }
 }

@@ -28,6 +28,6 @@ public class ItemUI_打坐点 : ItemUIBase<ItemUI_打坐点>
         if (!_m可见性) return;
         if (!GameManager._CanPlay) return;
         _可见性 = false;
-        MonoSingleton<GameManager>.Instance.F_打坐(_Pos);
+        GameManager.Instance.F_打坐(_Pos);
     }
 }

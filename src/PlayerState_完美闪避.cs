@@ -31,7 +31,7 @@ public class PlayerState_完美闪避 : PlayerStateBase
         _Timer = 0.3f;
         _NextState = StateType_Player.正常移动;
 
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(Random.value < 0.5 ? _Mono._AudioC_完美闪避1 : _Mono._AudioC_完美闪避2);
+        AudioManager.Instance.F_Play_SFX(Random.value < 0.5 ? _Mono._AudioC_完美闪避1 : _Mono._AudioC_完美闪避2);
     }
     public override void OnExit()
     {

@@ -15,7 +15,7 @@ public class PlayerState_定身术 : PlayerStateBase
 
         _成功释放 = false;
 
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_Mono._AudioC_定身);
+        AudioManager.Instance.F_Play_SFX(_Mono._AudioC_定身);
 
         _Mono._isOk_定身术 = false;
     }

@@ -7,7 +7,7 @@ public class PlayerState_斩棍式 : PlayerStateBase
 {
     public PlayerState_斩棍式()
     {
-        _Data_Player招式_系数 = MonoSingleton<MyDataManager>.Instance._Data_玩家招式._斩棍式;
+        _Data_Player招式_系数 = MyDataManager.Instance._Data_玩家招式._斩棍式;
     }
 
     private Coroutine _Cor_动作中向前力;

@@ -5,7 +5,7 @@ public class PlayerState_棍花 : PlayerStateBase
 {
     public PlayerState_棍花()
     {
-        _Data_Player招式_系数 = MonoSingleton<MyDataManager>.Instance._Data_玩家招式._棍花;
+        _Data_Player招式_系数 = MyDataManager.Instance._Data_玩家招式._棍花;
     }
     public override void OnEnter()
     {

@@ -107,7 +107,7 @@ public class PlayerState_正常移动 : PlayerStateBase
 
     public override void F_定身术()
     {
-        if(!MonoSingleton<MyDataManager>.Instance._PlayerData._教程_定身术教程)
+        if(!MyDataManager.Instance._PlayerData._教程_定身术教程)
         {
             return;
         }

@@ -23,7 +23,7 @@ public class PlayerState_死亡 : PlayerStateBase
         _Mono._Ani.Play("死亡前跳跃");
         _Mono._Rb2D.velocity = 30 * new Vector2(_Mono.transform.position.x - _Mono._BeAttack_Pos.x, 0).normalized;
         _Mono.transform.localScale = new Vector3(_Mono._BeAttack_Pos.x > _Mono.transform.position.x ? 1 : -1, 1, 1);
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_Mono._AudioC_死亡);
+        AudioManager.Instance.F_Play_SFX(_Mono._AudioC_死亡);
 
 
         yield return new WaitForSeconds(0.5f);
@@ -38,7 +38,7 @@ public class PlayerState_死亡 : PlayerStateBase
         yield return new WaitForSeconds(1.5f);
 
         _Cor_死亡 = null;
-        MonoSingleton<GameManager>.Instance.F_上香(false);
+        GameManager.Instance.F_上香(false);
     }
 
     public override void OnExit()

@@ -9,7 +9,7 @@ public class PlayerState_破棍式 : PlayerStateBase
 {
     public PlayerState_破棍式()
     {
-        _Data_Player招式_系数 = MonoSingleton<MyDataManager>.Instance._Data_玩家招式._破棍式;
+        _Data_Player招式_系数 = MyDataManager.Instance._Data_玩家招式._破棍式;
     }
     public override void OnEnter()
     {

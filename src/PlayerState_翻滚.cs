@@ -4,7 +4,7 @@ public class PlayerState_翻滚 : PlayerStateBase
 {
     public PlayerState_翻滚()
     {
-        _Data_Player招式_系数 = MonoSingleton<MyDataManager>.Instance._Data_玩家招式._闪避;
+        _Data_Player招式_系数 = MyDataManager.Instance._Data_玩家招式._闪避;
     }
 
     private float _EnterDrag;
@@ -35,7 +35,7 @@ public class PlayerState_翻滚 : PlayerStateBase
 
         _完美闪避触发时间timer = _完美闪避触发时间;
 
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_Mono._AudioC_跳跃);
+        AudioManager.Instance.F_Play_SFX(_Mono._AudioC_跳跃);
 
         _Timer = 0.315f;
         _NextState = StateType_Player.正常移动;

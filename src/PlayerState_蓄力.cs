@@ -4,7 +4,7 @@ public class PlayerState_蓄力 : PlayerStateBase
 {
     public PlayerState_蓄力()
     {
-        _Data_Player招式_系数 = MonoSingleton<MyDataManager>.Instance._Data_玩家招式._蓄力;
+        _Data_Player招式_系数 = MyDataManager.Instance._Data_玩家招式._蓄力;
     }
 
     private bool _Is释放蓄力;
@@ -27,7 +27,7 @@ public class PlayerState_蓄力 : PlayerStateBase
     {
         if (val != 0)
         {
-            MonoSingleton<AudioManager>.Instance.F_Play_SFX(_Mono._AudioC_蓄力加豆子时);
+            AudioManager.Instance.F_Play_SFX(_Mono._AudioC_蓄力加豆子时);
         }
     }
 

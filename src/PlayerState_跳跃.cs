@@ -4,7 +4,7 @@ public class PlayerState_跳跃 : PlayerStateBase
 {
     public PlayerState_跳跃()
     {
-        _Data_Player招式_系数 = MonoSingleton<MyDataManager>.Instance._Data_玩家招式._跳跃;
+        _Data_Player招式_系数 = MyDataManager.Instance._Data_玩家招式._跳跃;
     }
     private float _MaxTimer;
 
@@ -25,7 +25,7 @@ public class PlayerState_跳跃 : PlayerStateBase
 
         _Mono._Curr气力 -= _Data_Player招式_系数._气力消耗;
 
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_Mono._AudioC_跳跃);
+        AudioManager.Instance.F_Play_SFX(_Mono._AudioC_跳跃);
 
 
         _Is继续轻攻击 = false;

@@ -4,7 +4,7 @@ public class PlayerState_跳跃重击 : PlayerStateBase
 {
     public PlayerState_跳跃重击()
     {
-        _Data_Player招式_系数 = MonoSingleton<MyDataManager>.Instance._Data_玩家招式._跳跃_重击;
+        _Data_Player招式_系数 = MyDataManager.Instance._Data_玩家招式._跳跃_重击;
     }
 
     private float _EnterDrag;

@@ -4,8 +4,8 @@ public class PlayerState_轻棍2 : PlayerStateBase
 {
     public PlayerState_轻棍2()
     {
-        _Data_Player招式_系数 = MonoSingleton<MyDataManager>.Instance._Data_玩家招式._轻击_2;
-        _力竭系数 = MonoSingleton<MyDataManager>.Instance._Data_玩家招式._轻击_0;
+        _Data_Player招式_系数 = MyDataManager.Instance._Data_玩家招式._轻击_2;
+        _力竭系数 = MyDataManager.Instance._Data_玩家招式._轻击_0;
     }
 
     private ItemSO_Data_Player招式_系数 _力竭系数;
@@ -31,7 +31,7 @@ public class PlayerState_轻棍2 : PlayerStateBase
         if (_Mono._Curr气力 < _Data_Player招式_系数._气力消耗)
         {
             F_创建攻击命中回调(_力竭系数);
-            MonoSingleton<AudioManager>.Instance.F_Play_SFX(_Mono._AudioC_力竭);
+            AudioManager.Instance.F_Play_SFX(_Mono._AudioC_力竭);
         }
         else
         {

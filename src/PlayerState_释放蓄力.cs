@@ -12,10 +12,10 @@ public class PlayerState_释放蓄力 : PlayerStateBase
 
     public PlayerState_释放蓄力()
     {
-        _Data_Player招式_系数_0 = MonoSingleton<MyDataManager>.Instance._Data_玩家招式._重击_劈棍_0;
-        _Data_Player招式_系数_1 = MonoSingleton<MyDataManager>.Instance._Data_玩家招式._重击_劈棍_1;
-        _Data_Player招式_系数_2 = MonoSingleton<MyDataManager>.Instance._Data_玩家招式._重击_劈棍_2;
-        _Data_Player招式_系数_3 = MonoSingleton<MyDataManager>.Instance._Data_玩家招式._重击_劈棍_3;
+        _Data_Player招式_系数_0 = MyDataManager.Instance._Data_玩家招式._重击_劈棍_0;
+        _Data_Player招式_系数_1 = MyDataManager.Instance._Data_玩家招式._重击_劈棍_1;
+        _Data_Player招式_系数_2 = MyDataManager.Instance._Data_玩家招式._重击_劈棍_2;
+        _Data_Player招式_系数_3 = MyDataManager.Instance._Data_玩家招式._重击_劈棍_3;
     }
 
     public override void OnEnter()
@@ -25,7 +25,7 @@ public class PlayerState_释放蓄力 : PlayerStateBase
             _Mono.StopCoroutine(_Cor_动作中向前力);
         }
 
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_Mono._AudioC_蓄力时);
+        AudioManager.Instance.F_Play_SFX(_Mono._AudioC_蓄力时);
         _Cor_动作中向前力 = _Mono.StartCoroutine(Cor_动作中向前力());
         _Mono._Ani.Play("蓄力攻击");
         _Timer = _Mono._Dict_AniName_time["蓄力攻击"];

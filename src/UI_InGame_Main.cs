@@ -50,26 +50,26 @@ public class UI_InGame_Main : MonoBehaviour
 
         _Btn_暂停游戏.onClick.AddListener(()=>
         {
-            MonoSingleton<GameManager>.Instance.F_暂停游戏();
+            GameManager.Instance.F_暂停游戏();
         });
 
-        _Btn_棍花._Down += MonoSingleton<GameManager>.Instance.F_棍花Down;
-        _Btn_棍花._Up += MonoSingleton<GameManager>.Instance.F_棍花Up;
-        _Btn_重攻击._Down += MonoSingleton<GameManager>.Instance.F_重攻击Down;
-        _Btn_重攻击._Up += MonoSingleton<GameManager>.Instance.F_重攻击Up;
-        _MyBtn_喝酒._Down += MonoSingleton<GameManager>.Instance.F_喝酒;
-        _MyBtn_跳跃._Down+= MonoSingleton<GameManager>.Instance.F_跳跃;
-        _MyBtn_轻攻击._Down += MonoSingleton<GameManager>.Instance.F_轻攻击;
-        _MyBtn_闪避._Down += MonoSingleton<GameManager>.Instance.F_翻滚;
-        _MyBtn_定身术._Down += MonoSingleton<GameManager>.Instance.F_定身术;
-        _MyBtn_快速升级._Down+= MonoSingleton<GameManager>.Instance.F_快速升级;
+        _Btn_棍花._Down += GameManager.Instance.F_棍花Down;
+        _Btn_棍花._Up += GameManager.Instance.F_棍花Up;
+        _Btn_重攻击._Down += GameManager.Instance.F_重攻击Down;
+        _Btn_重攻击._Up += GameManager.Instance.F_重攻击Up;
+        _MyBtn_喝酒._Down += GameManager.Instance.F_喝酒;
+        _MyBtn_跳跃._Down+= GameManager.Instance.F_跳跃;
+        _MyBtn_轻攻击._Down += GameManager.Instance.F_轻攻击;
+        _MyBtn_闪避._Down += GameManager.Instance.F_翻滚;
+        _MyBtn_定身术._Down += GameManager.Instance.F_定身术;
+        _MyBtn_快速升级._Down+= GameManager.Instance.F_快速升级;
     }
 
     public void F_显示()
     {
         if(_GO_定身术)
         {
-            _GO_定身术.gameObject.SetActive(MonoSingleton<MyDataManager>.Instance._PlayerData._教程_定身术教程);
+            _GO_定身术.gameObject.SetActive(MyDataManager.Instance._PlayerData._教程_定身术教程);
         }
     }
 

@@ -14,7 +14,7 @@ public class UI_InGame_Pause : MonoBehaviour
         _CG.alpha = 1;
         _CG.blocksRaycasts = true;
 
-        float 当前游戏时长 = MonoSingleton<GameManager>.Instance._GameTime;
+        float 当前游戏时长 = GameManager.Instance._GameTime;
         int 分钟 = (int)(当前游戏时长 / 60);
         float 秒 = 当前游戏时长 - 分钟 * 60;
         _Text_游戏时长.text = $"当前存档游玩时间\n{分钟}分{秒.ToString("00.00")}秒";
@@ -31,17 +31,17 @@ public class UI_InGame_Pause : MonoBehaviour
         F_隐藏();
         _Btn_继续游戏.onClick.AddListener(() =>
         {
-            MonoSingleton<GameManager>.Instance.F_继续游戏();
-            MonoSingleton<AudioManager>.Instance.F_Play_UI_点击();
+            GameManager.Instance.F_继续游戏();
+            AudioManager.Instance.F_Play_UI_点击();
         });
         _Btn_调戏休整.onClick.AddListener(() =>
         {
-            MonoSingleton<AudioManager>.Instance.F_Play_UI_点击();
+            AudioManager.Instance.F_Play_UI_点击();
         });
         _Btn_改日再战.onClick.AddListener(() =>
         {
-            MonoSingleton<GameManager>.Instance.F_返回主页();
-            MonoSingleton<AudioManager>.Instance.F_Play_UI_点击();
+            GameManager.Instance.F_返回主页();
+            AudioManager.Instance.F_Play_UI_点击();
         });
     }
 }

@@ -24,7 +24,7 @@ public class UI_InGame_得胜 : MonoBehaviour
         {
             _Text_用时.gameObject.SetActive(true);
 
-            float 当前游戏时长 = MonoSingleton<GameManager>.Instance._GameTime;
+            float 当前游戏时长 = GameManager.Instance._GameTime;
             int 分钟 = (int)(当前游戏时长 / 60);
             float 秒 = 当前游戏时长 - 分钟 * 60;
             _Text_用时.text = $"用时:{分钟}分{秒.ToString("00.00")}秒";

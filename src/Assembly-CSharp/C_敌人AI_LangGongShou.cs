@@ -18,7 +18,7 @@ public class C_敌人AI_LangGongShou : C_敌人AI_Base<StateType_Enemy_LangGongS
 
     private void Start()
     {
-        _UI_HP = MonoSingleton<GameManager>.Instance.F_Get_ItemUI_EnemyHP();
+        _UI_HP = GameManager.Instance.F_Get_ItemUI_EnemyHP();
         _UI_HP._可见性 = false;
         _UI_HP.F_SetVal(_Data._CurrHP, _Data._MaxHP);
 

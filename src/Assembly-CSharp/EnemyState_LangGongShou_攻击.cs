@@ -108,7 +108,7 @@ public class EnemyState_LangGongShou_攻击 : EnemyStateBase_LangGongShou
     private void F_发射弓箭()
     {
 
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_Mono._AudioC_弓狼射箭);
+        AudioManager.Instance.F_Play_SFX(_Mono._AudioC_弓狼射箭);
         GameObject.Instantiate(_Mono._弓箭Prefab, _Mono.transform.position, Quaternion.identity).
             F_Init((_Mono._Tsf_玩家.position - _Mono.transform.position).normalized, _Mono._Data._Atk);
     }

@@ -20,8 +20,8 @@ public class Enemy_罐子1 : MonoBehaviour , IBeAttack
         if(_EnemyInSceneID >= 0)
         {
             _EnemyStrID = string.Format("罐子-{0}-{1}",
-            MonoSingleton<MySceneManager>.Instance.F_GetCurrSceneID(), _EnemyInSceneID);
-            if (!MonoSingleton<GameManager>.Instance.F_EnemyCanInit(_EnemyStrID))
+            MySceneManager.Instance.F_GetCurrSceneID(), _EnemyInSceneID);
+            if (!GameManager.Instance.F_EnemyCanInit(_EnemyStrID))
             {
                 gameObject.SetActive(false);
             }
@@ -55,16 +55,16 @@ public class Enemy_罐子1 : MonoBehaviour , IBeAttack
     {
         _Ani.Play("破碎");
 
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_AudioC_打碎罐子);
-        MonoSingleton<GameManager>.Instance.F_EnemyDie(_EnemyStrID);
+        AudioManager.Instance.F_Play_SFX(_AudioC_打碎罐子);
+        GameManager.Instance.F_EnemyDie(_EnemyStrID);
 
 
         yield return new WaitForSeconds(0.1f);
         if (Random.value < 0.4f)
         {
             _GO_灵蕴.SetActive(true);
-            MonoSingleton<AudioManager>.Instance.F_Play_SFX(_AudioC_收集灵韵);
-            MonoSingleton<GameManager>.Instance.F_获得经验(5);
+            AudioManager.Instance.F_Play_SFX(_AudioC_收集灵韵);
+            GameManager.Instance.F_获得经验(5);
 
         }
         yield return new WaitForSeconds(3);

@@ -105,7 +105,7 @@ public class Enemy_金池_僵尸 : MonoBehaviour, IBeAttack, I定身术
         _Rb2D.velocity = 15 * new Vector2(transform.position.x - _BeAttack_Pos.x, 0).normalized;
         transform.localScale = new Vector3((_BeAttack_Pos.x > transform.position.x) ? 1 : -1, 1, 1);
 
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_AudioC_小妖死亡);
+        AudioManager.Instance.F_Play_SFX(_AudioC_小妖死亡);
         yield return new WaitForSeconds(.5f);
         _Rb2D.velocity = Vector2.zero;
 

@@ -39,11 +39,11 @@ public class PlayerController : MonoBehaviour, IBeAttack
     public AudioClip _AudioC_力竭;
     public void F_Ani_Paly_AudioC_轻击()
     {
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_AudioC_轻击);
+        AudioManager.Instance.F_Play_SFX(_AudioC_轻击);
     }
     public void F_Ani_Paly_AudioC_重击()
     {
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_AudioC_重击);
+        AudioManager.Instance.F_Play_SFX(_AudioC_重击);
     }
 
     [Header("------------")]
@@ -95,7 +95,7 @@ public class PlayerController : MonoBehaviour, IBeAttack
             _mIsOk_定身术 = value;
             if (!_mIsOk_定身术)
             {
-                MonoSingleton<GameManager>.Instance.F_UI_定身术CD(_定身术CD);
+                GameManager.Instance.F_UI_定身术CD(_定身术CD);
                 F_设置定身术CD(_定身术CD);
             }
         }
@@ -104,9 +104,9 @@ public class PlayerController : MonoBehaviour, IBeAttack
     {
         if (_Cor_设置定身术CD != null)
         {
-            MonoSingleton<GameManager>.Instance.StopCoroutine(_Cor_设置定身术CD);
+            GameManager.Instance.StopCoroutine(_Cor_设置定身术CD);
         }
-        _Cor_设置定身术CD = MonoSingleton<GameManager>.Instance.StartCoroutine(Cor_设置定身术CD(time));
+        _Cor_设置定身术CD = GameManager.Instance.StartCoroutine(Cor_设置定身术CD(time));
     }
 
     public I定身术 _定身目标;
@@ -205,12 +205,12 @@ public class PlayerController : MonoBehaviour, IBeAttack
         set
         {
             _mCurr等级 = Mathf.Clamp(value, 0, _mMax等级);
-            MonoSingleton<MyDataManager>.Instance._玩家等级 = _mCurr等级;
+            MyDataManager.Instance._玩家等级 = _mCurr等级;
 
             F_初始化属性(true);
             _On_Curr等级_Change(_mCurr等级);
 
-            MonoSingleton<AudioManager>.Instance.F_Play_SFX(_AudioC_升级);
+            AudioManager.Instance.F_Play_SFX(_AudioC_升级);
         }
     }
 
@@ -322,8 +322,8 @@ public class PlayerController : MonoBehaviour, IBeAttack
         _On_Curr经验_Change(_mCurr经验, _mMax下一级所需经验, val);
 
         //数据写入
-        MonoSingleton<MyDataManager>.Instance._PlayerData._Player经验 = _mCurr经验;
-        MonoSingleton<MyDataManager>.Instance.F_保存数据();
+        MyDataManager.Instance._PlayerData._Player经验 = _mCurr经验;
+        MyDataManager.Instance.F_保存数据();
     }
 
     private void Awake()
@@ -333,7 +333,7 @@ public class PlayerController : MonoBehaviour, IBeAttack
         F_初始化状态();
 
         //事件注册
-        MonoSingleton<MySceneManager>.Instance._event_触发切换场景 += () =>
+        MySceneManager.Instance._event_触发切换场景 += () =>
         {
             _Rb2D.velocity = Vector2.zero;
         };
@@ -359,9 +359,9 @@ public class PlayerController : MonoBehaviour, IBeAttack
     }
     public void F_初始化属性(bool 游戏中升级 = false)
     {
-        SO_Data_Player 玩家数据 = MonoSingleton<MyDataManager>.Instance._Data_玩家基础;
+        SO_Data_Player 玩家数据 = MyDataManager.Instance._Data_玩家基础;
         _mMax等级 = 玩家数据._List_等级对应数值.Count-1;
-        _mCurr等级 = MonoSingleton<MyDataManager>.Instance._玩家等级;
+        _mCurr等级 = MyDataManager.Instance._玩家等级;
         _mCurr等级 = Mathf.Clamp(_mCurr等级, 0, _mMax等级);
         _mMax酒 = 玩家数据._葫芦_数量;
         _mCurr酒 = _mMax酒;
@@ -388,8 +388,8 @@ public class PlayerController : MonoBehaviour, IBeAttack
         {
             _Curr蓄力 = 0;
             _Curr豆子 = 0;
-            _mCurr经验 = MonoSingleton<MyDataManager>.Instance._PlayerData._Player经验;
-            Debug.LogError($"_Player经验<<{MonoSingleton<MyDataManager>.Instance._PlayerData._Player经验}");
+            _mCurr经验 = MyDataManager.Instance._PlayerData._Player经验;
+            Debug.LogError($"_Player经验<<{MyDataManager.Instance._PlayerData._Player经验}");
             Debug.LogError($"_Player经验<<{_mCurr经验}");
         }
 
@@ -442,7 +442,7 @@ public class PlayerController : MonoBehaviour, IBeAttack
         //有限状态机初始化
         ChangeState(StateType_Player.正常移动);
         //事件注册
-        MonoSingleton<MySceneManager>.Instance._event_触发切换场景 += F_触发切换场景;
+        MySceneManager.Instance._event_触发切换场景 += F_触发切换场景;
 
     }
 
@@ -471,7 +471,7 @@ public class PlayerController : MonoBehaviour, IBeAttack
             {
                 Debug.LogError($"气力不足，无法切换:" + state);
                 if (state != StateType_Player.正常移动)
-                    MonoSingleton<AudioManager>.Instance.F_Play_SFX(_AudioC_力竭);
+                    AudioManager.Instance.F_Play_SFX(_AudioC_力竭);
                 _FSM.ChangeState(StateType_Player.正常移动);
                 return;
             }

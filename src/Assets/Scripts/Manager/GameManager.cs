@@ -69,11 +69,11 @@ public class GameManager : MonoSingleton<GameManager>
 	{
 		get
 		{
-			return MonoSingleton<GameManager>.Instance._mCanPlay;
+			return GameManager.Instance._mCanPlay;
 		}
 		set
 		{
-			MonoSingleton<GameManager>.Instance._mCanPlay = value;
+			GameManager.Instance._mCanPlay = value;
 		}
 	}
 
@@ -104,11 +104,11 @@ public class GameManager : MonoSingleton<GameManager>
 		_GameTime = PlayerPrefs.GetFloat("游戏时长");
 		if (_PC == null)
 		{
-			MonoSingleton<InputContrl>.Instance.Init();
+			InputContrl.Instance.Init();
 			_PC = Object.Instantiate(Resources.Load<PlayerController>("Player"), base.transform);
 			_UI_InGame.F_注册玩家时绑定事件(_PC);
 			_UI_InGame.F_UI_定身术CD(0.1f);
-			if (MonoSingleton<MySceneManager>.Instance._CurrSceneID == 0)
+			if (MySceneManager.Instance._CurrSceneID == 0)
 			{
 				Debug.LogError("初始隐藏玩家");
 				_PC.gameObject.SetActive(false);
@@ -120,14 +120,14 @@ public class GameManager : MonoSingleton<GameManager>
 			else
 			{
 				Debug.LogError("初始显示玩家");
-				_PC.transform.position = MonoSingleton<MySceneManager>.Instance.F_Get_MapPonit_传送();
+				_PC.transform.position = MySceneManager.Instance.F_Get_MapPonit_传送();
 				_PC.gameObject.SetActive(true);
 				_CanPlay = true;
 				_UI_InGame._CG_遮罩.alpha = 0f;
 				_UI_InGame._CG_遮罩.blocksRaycasts = false;
 			}
 		}
-		MonoSingleton<MySceneManager>.Instance._event_触发切换场景 += delegate
+		MySceneManager.Instance._event_触发切换场景 += delegate
 		{
 			_Can传送 = false;
 			_CanPlay = false;
@@ -135,16 +135,16 @@ public class GameManager : MonoSingleton<GameManager>
 			PlayerPrefs.SetFloat("游戏时长", _GameTime);
 			PlayerPrefs.Save();
 		};
-		MonoSingleton<MySceneManager>.Instance._event_成功切换场景 += delegate
+		MySceneManager.Instance._event_成功切换场景 += delegate
 		{
 			_Can传送 = true;
 			_CanPlay = true;
 			F_隐藏Tips();
-			_PC.transform.position = MonoSingleton<MySceneManager>.Instance.F_Get_MapPonit_传送();
+			_PC.transform.position = MySceneManager.Instance.F_Get_MapPonit_传送();
 			_UI_InGame._CG_遮罩.blocksRaycasts = false;
 			_UI_InGame._CG_遮罩.DOFade(0f, 0.8f).SetEase(Ease.InQuint);
 		};
-		MonoSingleton<MySceneManager>.Instance._event_上香或者复活切换场景 += delegate
+		MySceneManager.Instance._event_上香或者复活切换场景 += delegate
 		{
 			_Can传送 = true;
 			_CanPlay = true;
@@ -198,10 +198,10 @@ public class GameManager : MonoSingleton<GameManager>
 	public void F_打坐(Vector2 pos)
 	{
 		Debug.LogError("F_打坐<<114514");
-		if (MonoSingleton<MyDataManager>.Instance._PlayerData._第一次打坐)
+		if (MyDataManager.Instance._PlayerData._第一次打坐)
 		{
-			MonoSingleton<MyDataManager>.Instance._PlayerData._第一次打坐 = false;
-			MonoSingleton<MyDataManager>.Instance.F_保存数据();
+			MyDataManager.Instance._PlayerData._第一次打坐 = false;
+			MyDataManager.Instance.F_保存数据();
 			if (_PC._Curr等级 < _PC._mMax等级)
 			{
 				_PC.F_增加经验(_PC._mMax下一级所需经验);
@@ -221,7 +221,7 @@ public class GameManager : MonoSingleton<GameManager>
 		{
 			if (上香)
 			{
-				MonoSingleton<MyDataManager>.Instance.F_上香(MonoSingleton<MySceneManager>.Instance.F_GetCurrSceneID());
+				MyDataManager.Instance.F_上香(MySceneManager.Instance.F_GetCurrSceneID());
 			}
 			_PC._Is死亡 = false;
 			StartCoroutine(Cor_重生());
@@ -242,7 +242,7 @@ public class GameManager : MonoSingleton<GameManager>
 
 	public void F_重新开始()
 	{
-		MonoSingleton<MyDataManager>.Instance.F_重置数据();
+		MyDataManager.Instance.F_重置数据();
 		F_直面天命();
 	}
 
@@ -255,23 +255,23 @@ public class GameManager : MonoSingleton<GameManager>
 		_暂停游戏 = false;
 		_UI_InGame.F_UI_定身术CD(1f);
 		_PC.F_设置定身术CD(1f);
-		int num = MonoSingleton<MyDataManager>.Instance._PlayerData._上香地图ID;
+		int num = MyDataManager.Instance._PlayerData._上香地图ID;
 		string mapName = "Map_黑风山_01_苍狼林_前山1";
-		_Pos_直面天命 = MonoSingleton<MySceneManager>.Instance.F_Get_MapPonit_传送(1, 1);
-		if (MonoSingleton<MyDataManager>.Instance._Data_Scene.F_MapPonit_上香_是否存在(num))
+		_Pos_直面天命 = MySceneManager.Instance.F_Get_MapPonit_传送(1, 1);
+		if (MyDataManager.Instance._Data_Scene.F_MapPonit_上香_是否存在(num))
 		{
-			mapName = MonoSingleton<MyDataManager>.Instance._Data_Scene._List_MapName[num];
-			_Pos_直面天命 = MonoSingleton<MySceneManager>.Instance.F_Get_MapPonit_上香(num);
+			mapName = MyDataManager.Instance._Data_Scene._List_MapName[num];
+			_Pos_直面天命 = MySceneManager.Instance.F_Get_MapPonit_上香(num);
 		}
 		_PC.F_初始化属性();
 		_PC.ChangeToState(StateType_Player.正常移动);
-		MonoSingleton<MySceneManager>.Instance.F_直面天命(mapName);
+		MySceneManager.Instance.F_直面天命(mapName);
 	}
 
 	public void F_敲钟(int 铜钟ID)
 	{
 		Debug.LogError("敲钟");
-		MonoSingleton<MyDataManager>.Instance.F_敲钟(铜钟ID);
+		MyDataManager.Instance.F_敲钟(铜钟ID);
 	}
 
 	public void F_UI_定身术CD(float time)
@@ -283,7 +283,7 @@ public class GameManager : MonoSingleton<GameManager>
 
 	public void F_注册本关卡玩家(PlayerController pc)
 	{
-		MonoSingleton<InputContrl>.Instance.F_IsOK();
+		InputContrl.Instance.F_IsOK();
 		_PC = pc;
 		_UI_InGame.F_注册玩家时绑定事件(pc);
 	}
@@ -312,7 +312,7 @@ public class GameManager : MonoSingleton<GameManager>
 		{
 			_传送动画结束 = true;
 		});
-		MonoSingleton<MySceneManager>.Instance.F_通过传送区域切换场景(nextMapName, next传送点ID);
+		MySceneManager.Instance.F_通过传送区域切换场景(nextMapName, next传送点ID);
 	}
 
 	public void F_开始教程(Enum_教程类型 教程类型)
@@ -377,7 +377,7 @@ public class GameManager : MonoSingleton<GameManager>
 	{
 		_UI_InGame.F_继续游戏();
 		_UI_InGame.F_隐藏();
-		MonoSingleton<MySceneManager>.Instance.F_返回主页();
+		MySceneManager.Instance.F_返回主页();
 		_PC.gameObject.SetActive(false);
 		_CanPlay = false;
 		_UI_InGame.F_隐藏();

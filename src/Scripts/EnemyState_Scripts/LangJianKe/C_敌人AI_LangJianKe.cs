@@ -19,7 +19,7 @@ public class C_敌人AI_LangJianKe : C_敌人AI_Base<StateType_Enemy_XiaoGuai, E
 
     public void F_Ani_Play_AudioC_刀狼砍击()
     {
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_AudioC_刀狼砍击);
+        AudioManager.Instance.F_Play_SFX(_AudioC_刀狼砍击);
     }
 
 
@@ -58,7 +58,7 @@ public class C_敌人AI_LangJianKe : C_敌人AI_Base<StateType_Enemy_XiaoGuai, E
     {
         _C_活动范围 = GetComponentInParent<C_活动范围>();
         _Is虚幻 = false;
-        _UI_HP = MonoSingleton<GameManager>.Instance.F_Get_ItemUI_EnemyHP();
+        _UI_HP = GameManager.Instance.F_Get_ItemUI_EnemyHP();
         _UI_HP._可见性 = false;
         _UI_HP.F_SetVal(_Data._CurrHP, _Data._MaxHP);
         _Tsf_HP = transform.Find("Pos_HP");

@@ -24,7 +24,7 @@ public class EnemyState_LangJianKe_死亡 : EnemyStateBase_LangJianKe
         _Mono._Ani.Play("死亡前跳跃");
         _Mono._Rb2D.velocity = 18f * new Vector2(_Mono.transform.position.x - _Mono._BeAttack_Pos.x, 0).normalized;
         _Mono.transform.localScale = new Vector3(_Mono._BeAttack_Pos.x > _Mono.transform.position.x ? 1 : -1, 1, 1);
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_Mono._AudioC_小妖死亡);
+        AudioManager.Instance.F_Play_SFX(_Mono._AudioC_小妖死亡);
 
         yield return new WaitForSeconds(0.5f);
         _Mono._Rb2D.velocity = Vector2.zero;

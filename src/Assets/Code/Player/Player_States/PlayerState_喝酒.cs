@@ -9,7 +9,7 @@ public class PlayerState_喝酒 : PlayerStateBase
         _NextState = StateType_Player.正常移动;
         _Mono._Curr酒 -= 1;
         _Mono._Curr生命 += _Mono._Max生命 * _Mono._葫芦_恢复;
-        MonoSingleton<AudioManager>.Instance.F_Play_SFX(_Mono._AudioC_喝药时);
+        AudioManager.Instance.F_Play_SFX(_Mono._AudioC_喝药时);
     }
 
     public override void OnExit()
