@@ -49,9 +49,9 @@ public class MyDataManager : MonoSingleton<MyDataManager>
 		{
 			_mPlayerData = new PlayerItemDataInfo();
 		}
-		string mapOBJ_State = JsonUtility.ToJson(_mPlayerData);
-		Debug.LogError("DataInfo:" + mapOBJ_State);
-		PlayerPrefs.SetString("PlayerData", mapOBJ_State);
+		string jsonPlayerData = JsonUtility.ToJson(_mPlayerData);
+		Debug.LogError("DataInfo:" + jsonPlayerData);
+		PlayerPrefs.SetString("PlayerData", jsonPlayerData);
 		PlayerPrefs.Save();
 	}
 
@@ -110,7 +110,6 @@ public class MyDataManager : MonoSingleton<MyDataManager>
 	/// </summary>
 	public bool F_判断Boss是否已经击败(string bossName)
 	{
-		bool result = true;
 		foreach (var item in _PlayerData._List_Name_Bool)
 		{
 			if (item._BossName == bossName)
@@ -118,7 +117,7 @@ public class MyDataManager : MonoSingleton<MyDataManager>
 				return item._已击败;
 			}
 		}
-		return result;
+		return true;
 	}
 
 	#region Get

@@ -30,7 +30,7 @@ public class AudioManager : MonoSingleton<AudioManager>
 
 	public AudioSource F_GO_Play_SFX(AudioClip clip)
 	{
-		AudioSource audioSource = Object.Instantiate(_AudioS_SFX, base.transform);
+		AudioSource audioSource = Instantiate(_AudioS_SFX, transform);
 		audioSource.clip = clip;
 		audioSource.Play();
 		return audioSource;

@@ -13,7 +13,7 @@ public class GameManager : MonoSingleton<GameManager>
 		{
 			if (!_mUI_InGame)
 			{
-				_mUI_InGame = Object.Instantiate(Resources.Load<UI_InGame>("UI/UI_InGame"), base.transform);
+				_mUI_InGame = Instantiate(Resources.Load<UI_InGame>("UI/UI_InGame"), transform);
 			}
 			return _mUI_InGame;
 		}
@@ -105,7 +105,7 @@ public class GameManager : MonoSingleton<GameManager>
 		if (_PC == null)
 		{
 			InputContrl.Instance.Init();
-			_PC = Object.Instantiate(Resources.Load<PlayerController>("Player"), base.transform);
+			_PC = Instantiate(Resources.Load<PlayerController>("Player"), transform);
 			_UI_InGame.F_注册玩家时绑定事件(_PC);
 			_UI_InGame.F_UI_定身术CD(0.1f);
 			if (MySceneManager.Instance._CurrSceneID == 0)
@@ -175,7 +175,7 @@ public class GameManager : MonoSingleton<GameManager>
 	{
 		if (!_Dict_EnemyID_CanInit.TryGetValue(id, out var value))
 		{
-			_Dict_EnemyID_CanInit.Add(id, value: true);
+			_Dict_EnemyID_CanInit.Add(id, true);
 			return true;
 		}
 		return value;
@@ -189,7 +189,7 @@ public class GameManager : MonoSingleton<GameManager>
 		}
 		else
 		{
-			_Dict_EnemyID_CanInit.Add(id, value: false);
+			_Dict_EnemyID_CanInit.Add(id, false);
 		}
 	}
 
@@ -255,13 +255,13 @@ public class GameManager : MonoSingleton<GameManager>
 		_暂停游戏 = false;
 		_UI_InGame.F_UI_定身术CD(1f);
 		_PC.F_设置定身术CD(1f);
-		int num = MyDataManager.Instance._PlayerData._上香地图ID;
+		int 上香地图ID = MyDataManager.Instance._PlayerData._上香地图ID;
 		string mapName = "Map_黑风山_01_苍狼林_前山1";
 		_Pos_直面天命 = MySceneManager.Instance.F_Get_MapPonit_传送(1, 1);
-		if (MyDataManager.Instance._Data_Scene.F_MapPonit_上香_是否存在(num))
+		if (MyDataManager.Instance._Data_Scene.F_MapPonit_上香_是否存在(上香地图ID))
 		{
-			mapName = MyDataManager.Instance._Data_Scene._List_MapName[num];
-			_Pos_直面天命 = MySceneManager.Instance.F_Get_MapPonit_上香(num);
+			mapName = MyDataManager.Instance._Data_Scene._List_MapName[上香地图ID];
+			_Pos_直面天命 = MySceneManager.Instance.F_Get_MapPonit_上香(上香地图ID);
 		}
 		_PC.F_初始化属性();
 		_PC.ChangeToState(StateType_Player.正常移动);
@@ -399,7 +399,7 @@ public class GameManager : MonoSingleton<GameManager>
 
 	public void F_获得经验(float val)
 	{
-		if (!(_PC == null))
+		if (_PC != null)
 		{
 			_PC.F_增加经验(val);
 		}
@@ -407,7 +407,7 @@ public class GameManager : MonoSingleton<GameManager>
 
 	public void F_喝酒()
 	{
-		if (!(_PC == null))
+		if (_PC != null)
 		{
 			_PC.F_喝酒();
 		}
@@ -415,7 +415,7 @@ public class GameManager : MonoSingleton<GameManager>
 
 	public void F_棍花Down()
 	{
-		if (!(_PC == null))
+		if (_PC != null)
 		{
 			_PC.F_棍花Down();
 		}
@@ -423,7 +423,7 @@ public class GameManager : MonoSingleton<GameManager>
 
 	public void F_棍花Up()
 	{
-		if (!(_PC == null))
+		if (_PC != null)
 		{
 			_PC.F_棍花Up();
 		}
@@ -431,7 +431,7 @@ public class GameManager : MonoSingleton<GameManager>
 
 	public void F_跳跃()
 	{
-		if (!(_PC == null))
+		if (_PC != null)
 		{
 			_PC.F_跳跃();
 		}
@@ -444,7 +444,7 @@ public class GameManager : MonoSingleton<GameManager>
 
 	public void F_重攻击Down()
 	{
-		if (!(_PC == null))
+		if (_PC != null)
 		{
 			_PC.F_重攻击Down();
 		}
@@ -452,7 +452,7 @@ public class GameManager : MonoSingleton<GameManager>
 
 	public void F_重攻击Up()
 	{
-		if (!(_PC == null))
+		if (_PC != null)
 		{
 			_PC.F_重攻击Up();
 		}
@@ -460,7 +460,7 @@ public class GameManager : MonoSingleton<GameManager>
 
 	public void F_翻滚()
 	{
-		if (!(_PC == null))
+		if (_PC != null)
 		{
 			_PC.F_翻滚();
 		}
@@ -468,7 +468,7 @@ public class GameManager : MonoSingleton<GameManager>
 
 	public void F_定身术()
 	{
-		if (!(_PC == null))
+		if (_PC != null)
 		{
 			_PC.F_定身术();
 		}

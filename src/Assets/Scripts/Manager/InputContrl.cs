@@ -19,7 +19,7 @@ public class InputContrl : MonoSingleton<InputContrl>
 
 	private void Update()
 	{
-		if ((bool)_FloatingJoystick)
+		if (_FloatingJoystick)
 		{
 			Horizontal = Input.GetAxisRaw("Horizontal") + _FloatingJoystick.Horizontal;
 			Vertical = Input.GetAxisRaw("Vertical") + _FloatingJoystick.Vertical;

@@ -10,7 +10,7 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
 		{
 			if (_mInstance == null)
 			{
-				_mInstance = Object.FindObjectOfType<T>();
+				_mInstance = FindObjectOfType<T>();
 				if (_mInstance == null)
 				{
 					_mInstance = new GameObject(typeof(T).Name).AddComponent<T>();
@@ -25,12 +25,12 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
 		if (_mInstance == null || _mInstance == this)
 		{
 			_mInstance = (T)this;
-			Object.DontDestroyOnLoad(base.gameObject);
+			DontDestroyOnLoad(gameObject);
 		}
 		else
 		{
-			base.enabled = false;
-			Object.Destroy(base.gameObject);
+			enabled = false;
+			Destroy(gameObject);
 		}
 	}
 

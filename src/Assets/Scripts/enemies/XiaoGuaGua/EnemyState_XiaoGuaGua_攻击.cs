@@ -9,9 +9,7 @@ public class EnemyState_XiaoGuaGua_攻击 : EnemyStateBase_XiaoGuaGua
 
 	public override void OnEnter()
 	{
-		Vector3 position = _Mono.transform.position;
-		Vector3 position2 = _Mono._Tsf_玩家.position;
-		is朝向右边 = position2.x > position.x;
+		is朝向右边 = _Mono._Tsf_玩家.position.x > _Mono.transform.position.x;
 		if (_Cor_动作中向前力 != null)
 		{
 			_Mono.StopCoroutine(_Cor_动作中向前力);
@@ -42,14 +40,14 @@ public class EnemyState_XiaoGuaGua_攻击 : EnemyStateBase_XiaoGuaGua
 			}
 			yield return null;
 		}
-		_Mono._Rb2D.AddForce(new Vector2((is朝向右边 ? 1 : (-1)) * 40, 0f), ForceMode2D.Impulse);
-		_Mono.transform.localScale = new Vector3(is朝向右边 ? 1 : (-1), 1f, 1f);
+		_Mono._Rb2D.AddForce(new Vector2((is朝向右边 ? 1 : -1) * 40, 0f), ForceMode2D.Impulse);
+		_Mono.transform.localScale = new Vector3(is朝向右边 ? 1 : -1, 1f, 1f);
 	}
 
 	public override void OnUpdate()
 	{
 		_Timer -= Time.deltaTime;
-		if (!(_Timer > 0f))
+		if (_Timer <= 0f)
 		{
 			_Mono.ChangeState(StateType_Enemy_XiaoGuai.站立);
 		}

@@ -18,7 +18,7 @@ public class EnemyState_XiaoGuaGua_死亡 : EnemyStateBase_XiaoGuaGua
 		_Mono._SR_Model.DOKill();
 		_Mono._Ani.Play("受击");
 		_Mono._Rb2D.velocity = 3f * new Vector2(_Mono.transform.position.x - _Mono._BeAttack_Pos.x, 0f).normalized;
-		_Mono.transform.localScale = new Vector3((_Mono._BeAttack_Pos.x > _Mono.transform.position.x) ? 1 : (-1), 1f, 1f);
+		_Mono.transform.localScale = new Vector3((_Mono._BeAttack_Pos.x > _Mono.transform.position.x) ? 1 : -1, 1f, 1f);
 		yield return new WaitForSeconds(0.5f);
 		_Mono._Rb2D.velocity = Vector2.zero;
 		_Mono._Ani.Play("死亡");

@@ -16,28 +16,27 @@ public class EnemyState_XiaoGuaGua_追击 : EnemyStateBase_XiaoGuaGua
 		_Mono._Ani.Play("站立");
 		_Mono._Ani.Play("跳跃");
 		_StartPos = _Mono.transform.position;
-		Vector2 vector = _Mono._Tsf_玩家.position;
-		_targetPos = vector + new Vector2(((vector.x < _StartPos.x) ? 1 : (-1)) * Random.Range(1f, 3f), Random.Range(-0.5f, 0.5f));
-		_Mono.transform.localScale = new Vector3((vector.x > _StartPos.x) ? 1 : (-1), 1f, 1f);
+		Vector2 玩家位置 = _Mono._Tsf_玩家.position;
+		_targetPos = 玩家位置 + new Vector2(((玩家位置.x < _StartPos.x) ? 1 : -1) * Random.Range(1f, 3f), Random.Range(-0.5f, 0.5f));
+		_Mono.transform.localScale = new Vector3((玩家位置.x > _StartPos.x) ? 1 : -1, 1f, 1f);
 		_DirSpeed = (_targetPos - _StartPos).normalized;
 		_Timer = 0.35f;
 		_Mono._Rb2D.AddForce(40f * _DirSpeed, ForceMode2D.Impulse);
 		_Mono._Tsf_移动目标.transform.position = _targetPos;
-		RaycastHit2D[] array = Physics2D.RaycastAll(_StartPos, (_targetPos - _StartPos).normalized, Vector2.Distance(_targetPos, _StartPos));
-		bool flag = false;
-		if (array.Length != 0)
+		RaycastHit2D[] hits = Physics2D.RaycastAll(_StartPos, (_targetPos - _StartPos).normalized, Vector2.Distance(_targetPos, _StartPos));
+		bool 撞到墙 = false;
+		if (hits.Length != 0)
 		{
-			RaycastHit2D[] array2 = array;
-			foreach (RaycastHit2D raycastHit2D in array2)
+			foreach (RaycastHit2D raycastHit2D in hits)
 			{
-				if ((bool)raycastHit2D.transform.parent && raycastHit2D.transform.parent.name == "碰撞")
+				if (raycastHit2D.transform.parent && raycastHit2D.transform.parent.name == "碰撞")
 				{
-					flag = true;
+					撞到墙 = true;
 					break;
 				}
 			}
 		}
-		if (flag)
+		if (撞到墙)
 		{
 			_Mono._连续移动撞墙次数++;
 		}
