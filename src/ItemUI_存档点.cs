@@ -18,7 +18,7 @@ public class ItemUI_存档点 : ItemUIBase<ItemUI_存档点>
         if (!_m可见性) return;
         if (!GameManager._CanPlay) return;
 
-        if (Input.GetKeyDown(KeyCode.E))
+        if (Input.GetKeyDown(PlayerController._Key_交互))
         {
             F_上香();
         }

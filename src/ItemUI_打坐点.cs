@@ -17,7 +17,7 @@ public class ItemUI_打坐点 : ItemUIBase<ItemUI_打坐点>
         if (!_m可见性) return;
         if (!GameManager._CanPlay) return;
 
-        if (Input.GetKeyDown(KeyCode.E))
+        if (Input.GetKeyDown(PlayerController._Key_交互))
         {
             F_打坐();
         }

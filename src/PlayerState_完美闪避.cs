@@ -45,27 +45,27 @@ public class PlayerState_完美闪避 : PlayerStateBase
     {
         base.OnUpdate();
 
-        if (Input.GetKeyDown(KeyCode.I))
+        if (Input.GetKeyDown(PlayerController._Key_跳跃))
         {
             F_跳跃();
         }
-        else if (Input.GetKeyDown(KeyCode.J))
+        else if (Input.GetKeyDown(PlayerController._Key_轻棍))
         {
             F_轻攻击();
         }
-        else if (Input.GetKeyDown(KeyCode.L))
+        else if (Input.GetKeyDown(PlayerController._Key_翻滚))
         {
             F_翻滚();
         }
-        else if (Input.GetKeyDown(KeyCode.K))
+        else if (Input.GetKeyDown(PlayerController._Key_重棍))
         {
             F_重攻击Down();
         }
-        else if (Input.GetKeyDown(KeyCode.O))
+        else if (Input.GetKeyDown(PlayerController._Key_棍花))
         {
             F_棍花Down();
         }
-        else if (Input.GetKeyDown(KeyCode.R))
+        else if (Input.GetKeyDown(PlayerController._Key_饮酒))
         {
             F_喝酒();
         }

@@ -38,7 +38,7 @@ public class PlayerState_棍花 : PlayerStateBase
             _Mono.ChangeState(StateType_Player.正常移动);
         }
 
-        if (Input.GetKeyUp(KeyCode.O))
+        if (Input.GetKeyUp(PlayerController._Key_棍花))
         {
             F_棍花Up();
         }

@@ -27,35 +27,35 @@ public class PlayerState_正常移动 : PlayerStateBase
         }
 
 
-        if (Input.GetKeyDown(KeyCode.I))
+        if (Input.GetKeyDown(PlayerController._Key_跳跃))
         {
             F_跳跃();
         }
         //按下J轻攻击按下
-        else if (Input.GetKeyDown(KeyCode.J))
+        else if (Input.GetKeyDown(PlayerController._Key_轻棍))
         {
             F_轻攻击();
         }
         //翻滚
-        else if (Input.GetKeyDown(KeyCode.L))
+        else if (Input.GetKeyDown(PlayerController._Key_翻滚))
         {
             F_翻滚();
         }
         //重攻击
-        else if (Input.GetKeyDown(KeyCode.K))
+        else if (Input.GetKeyDown(PlayerController._Key_重棍))
         {
             F_重攻击Down();
         }
 
-        else if (Input.GetKeyDown(KeyCode.O))
+        else if (Input.GetKeyDown(PlayerController._Key_棍花))
         {
             F_棍花Down();
         }
-        else if (Input.GetKeyDown(KeyCode.R))
+        else if (Input.GetKeyDown(PlayerController._Key_饮酒))
         {
             F_喝酒();
         }
-        else if (Input.GetKeyDown(KeyCode.U))
+        else if (Input.GetKeyDown(PlayerController._Key_定身))
         {
             F_定身术();
         }

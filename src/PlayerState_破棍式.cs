@@ -79,7 +79,7 @@ public class PlayerState_破棍式 : PlayerStateBase
 
         }
 
-        if (Input.GetKeyDown(KeyCode.K))
+        if (Input.GetKeyDown(PlayerController._Key_重棍))
         {
             F_重攻击Down();
         }

@@ -66,11 +66,11 @@ public class PlayerState_蓄力 : PlayerStateBase
             _Mono.ChangeToState(StateType_Player.释放蓄力);
         }
 
-        if (Input.GetKeyUp(KeyCode.K))
+        if (Input.GetKeyUp(PlayerController._Key_重棍))
         {
             _Is释放蓄力 = true;
         }
-        else if (Input.GetKeyUp(KeyCode.L))
+        else if (Input.GetKeyUp(PlayerController._Key_翻滚))
         {
             F_翻滚();
         }

@@ -48,12 +48,12 @@ public class PlayerState_跳跃 : PlayerStateBase
 
 
 
-        if (Input.GetKeyDown(KeyCode.J))
+        if (Input.GetKeyDown(PlayerController._Key_轻棍))
         {
             _Is继续轻攻击 = true;
             _Is继续重攻击 = false;
         }
-        else if (Input.GetKeyDown(KeyCode.K))
+        else if (Input.GetKeyDown(PlayerController._Key_重棍))
         {
             _Is继续轻攻击 = false;
             _Is继续重攻击 = true;

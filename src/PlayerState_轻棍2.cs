@@ -63,15 +63,15 @@ public class PlayerState_轻棍2 : PlayerStateBase
             }
         }
 
-        if (Input.GetKeyDown(KeyCode.J))
+        if (Input.GetKeyDown(PlayerController._Key_轻棍))
         {
             F_轻攻击();
         }
-        else if (Input.GetKeyDown(KeyCode.K))
+        else if (Input.GetKeyDown(PlayerController._Key_重棍))
         {
             F_重攻击Down();
         }
-        else if (Input.GetKeyDown(KeyCode.L))
+        else if (Input.GetKeyDown(PlayerController._Key_翻滚))
         {
             F_翻滚();
         }

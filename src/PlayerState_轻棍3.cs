@@ -39,7 +39,7 @@ public class PlayerState_轻棍3 : PlayerStateBase
     public override void OnUpdate()
     {
         base.OnUpdate();
-        if (Input.GetKeyDown(KeyCode.L))
+        if (Input.GetKeyDown(PlayerController._Key_翻滚))
         {
             F_翻滚();
         }
