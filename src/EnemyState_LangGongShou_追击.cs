@@ -15,13 +15,13 @@ public class EnemyState_LangGongShou_追击 : EnemyStateBase_LangGongShou
     {
         _离开视野时间 = 0;
         _StartPos = _Mono.transform.position;
-        Vector2 dir = _Mono._Tsf_玩家.position;
-        if (Vector2.Distance(_StartPos, dir) > 35f)
+        Vector2 玩家位置 = _Mono._Tsf_玩家.position;
+        if (Vector2.Distance(_StartPos, 玩家位置) > 35f)
         {
             _靠近玩家 = true;
             _Mono._Ani.Play("移动");
-            _targetPos = dir + new Vector2(((dir.x < _StartPos.x) ? 1 : -1) * Random.Range(1.5f, 25f), Random.Range(-0.5f, 0.5f));
-            _Mono.transform.localScale = new Vector3(dir.x > _StartPos.x ? 1 : -1, 1, 1);
+            _targetPos = 玩家位置 + new Vector2(((玩家位置.x < _StartPos.x) ? 1 : -1) * Random.Range(1.5f, 25f), Random.Range(-0.5f, 0.5f));
+            _Mono.transform.localScale = new Vector3(玩家位置.x > _StartPos.x ? 1 : -1, 1, 1);
             _DirSpeed = (_targetPos - _StartPos).normalized * _Speed;
             _Mono._Tsf_移动目标.transform.position = _targetPos;
             if (_Mono._Is视野范围内)

@@ -127,10 +127,10 @@ public class PlayerState_完美闪避 : PlayerStateBase
                 float dis = Vector2.Distance(pos, shor.transform.position);
                 for (int i = 1; i < collider2Ds.Length; i++)
                 {
-                    float md1 = Vector2.Distance(pos, collider2Ds[i].transform.position);
-                    if (md1 < dis)
+                    float 距离 = Vector2.Distance(pos, collider2Ds[i].transform.position);
+                    if (距离 < dis)
                     {
-                        dis = md1;
+                        dis = 距离;
                         shor = collider2Ds[i];
                     }
                 }

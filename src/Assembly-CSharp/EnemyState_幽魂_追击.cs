@@ -21,12 +21,12 @@ public class EnemyState_幽魂_追击 : EnemyStateBase_幽魂
         _Mono._Ani.Play("移动");
         _StartPos = _Mono.transform.position;
 
-        Vector2 targetPos = _Mono._Tsf_玩家.position;
-        _targetPos = targetPos + new Vector2(
-            ((targetPos.x < _StartPos.x) ? 1 : -1) * Random.Range(1.5f, 4f),
+        Vector2 玩家位置 = _Mono._Tsf_玩家.position;
+        _targetPos = 玩家位置 + new Vector2(
+            ((玩家位置.x < _StartPos.x) ? 1 : -1) * Random.Range(1.5f, 4f),
             Random.Range(-.5f, .5f));
 
-        _Mono.transform.localScale = new Vector3((targetPos.x < _StartPos.x) ? 1 : -1, 1, 1);
+        _Mono.transform.localScale = new Vector3((玩家位置.x < _StartPos.x) ? 1 : -1, 1, 1);
 
         _Mono._Tsf_移动目标.transform.position = _targetPos;
         _Distance = Vector2.Distance(_StartPos, _targetPos);

@@ -19,10 +19,10 @@ public class Enemy_生成_金池_僵尸 : MonoBehaviour
         transform.position = Vector3.zero;
     }
 
-    public void F_生成一只僵尸(Transform tag, System.Action 死亡回调 = null)
+    public void F_生成一只僵尸(Transform target, System.Action 死亡回调 = null)
     {
         Transform pos = _List_生成点位[Random.Range(0, _List_生成点位.Count)];
         GameObject.Instantiate(_GO_烟雾特效Prefab, pos.position + new Vector3(0, 1, -3), Quaternion.identity);
-        GameObject.Instantiate(_金池僵尸Prefab, pos.position, Quaternion.identity).F_SetTaget(tag, 死亡回调);
+        GameObject.Instantiate(_金池僵尸Prefab, pos.position, Quaternion.identity).F_SetTaget(target, 死亡回调);
     }
 }

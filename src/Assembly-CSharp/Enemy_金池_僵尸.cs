@@ -60,7 +60,7 @@ public class Enemy_金池_僵尸 : MonoBehaviour, IBeAttack, I定身术
             return;
         }
 
-        Vector2 force = ((Vector2)(_Tsf_Target.position - transform.position).normalized);
+        Vector2 force = (_Tsf_Target.position - transform.position).normalized;
 
         _Rb2D.AddForce(force * _Speed);
 

@@ -352,7 +352,7 @@ public class PlayerController : MonoBehaviour, IBeAttack
         _FSM = new();
         _GO_蓄力特效.GetComponent<Player_蓄力特效>().F_Init(this);
 
-        _C_攻击判断._阵营 = ((IBeAttack)this)._阵营;
+        _C_攻击判断._阵营 = _阵营;
 
         
 
@@ -410,10 +410,10 @@ public class PlayerController : MonoBehaviour, IBeAttack
     void F_初始化状态()
     {
         //玩家状态初始化
-        foreach (var item in _Ani.runtimeAnimatorController.animationClips)
+        foreach (var clip in _Ani.runtimeAnimatorController.animationClips)
         {
-            _Dict_AniName_time.TryAdd(item.name, item.length);
-            Debug.Log($"{item.name}=={item.length}");
+            _Dict_AniName_time.TryAdd(clip.name, clip.length);
+            Debug.Log($"{clip.name}=={clip.length}");
         }
 
         _FSM.states = new()

@@ -10,9 +10,7 @@ public class EnemyState_LangJianKe_攻击 : EnemyStateBase_LangJianKe
     public override void OnEnter()
     {
 
-        Vector2 StartPos = _Mono.transform.position;
-        Vector2 Pos = _Mono._Tsf_玩家.position;
-        is朝向右边 = Pos.x > StartPos.x;
+        is朝向右边 = _Mono._Tsf_玩家.position.x > _Mono.transform.position.x;
 
         if (_Cor_动作中向前力 != null)
             _Mono.StopCoroutine(_Cor_动作中向前力);

@@ -18,7 +18,7 @@ public class EnemyState_LangJianKe_死亡 : EnemyStateBase_LangJianKe
     /// <returns></returns>
     IEnumerator Cor_死亡()
     {
-        DG.Tweening.ShortcutExtensions.DOKill(_Mono._SR_Model);
+        _Mono._SR_Model.DOKill();
         _Mono._Co2D_自身碰撞器.enabled = false;
         _Mono.F_删除血条();
         _Mono._Ani.Play("死亡前跳跃");

@@ -14,27 +14,27 @@ public class EnemyState_LangJianKe_追击 : EnemyStateBase_LangJianKe
         _离开视野时间 = 0;
         _Mono._Ani.Play("持刀移动");
         _StartPos = _Mono.transform.position;
-        Vector2 dir = _Mono._Tsf_玩家.position;
-        _targetPos = dir + new Vector2(((dir.x < _StartPos.x) ? 1 : -1) * Random.Range(1.0f, 3f), Random.Range(-0.5f, 0.5f));
-        _Mono.transform.localScale = new Vector3(dir.x > _StartPos.x ? 1 : -1, 1, 1);
+        Vector2 玩家位置 = _Mono._Tsf_玩家.position;
+        _targetPos = 玩家位置 + new Vector2(((玩家位置.x < _StartPos.x) ? 1 : -1) * Random.Range(1.0f, 3f), Random.Range(-0.5f, 0.5f));
+        _Mono.transform.localScale = new Vector3(玩家位置.x > _StartPos.x ? 1 : -1, 1, 1);
         _DirSpeed = (_targetPos - _StartPos).normalized * _Speed;
         _Mono._Tsf_移动目标.transform.position = _targetPos;
 
 
         RaycastHit2D[] hit2d = Physics2D.RaycastAll(_StartPos, (_targetPos - _StartPos).normalized, Vector2.Distance(_targetPos, _StartPos));
-        bool reduce = false;
+        bool 撞到墙 = false;
         if (hit2d.Length != 0)
         {
-            foreach (RaycastHit2D item in hit2d)
+            foreach (RaycastHit2D hit in hit2d)
             {
-                if (item.transform.parent != null && item.transform.parent.name == "碰撞")
+                if (hit.transform.parent != null && hit.transform.parent.name == "碰撞")
                 {
-                    reduce = true;
+                    撞到墙 = true;
                     break;
                 }
             }
         }
-        if (reduce)
+        if (撞到墙)
             _Mono._连续移动撞墙次数++;
         else
             _Mono._连续移动撞墙次数 = 0;
