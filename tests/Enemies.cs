@@ -1,4 +1,4 @@
-// Enemies and bosses: jobs E1–E8 and the rules they rest on.
+// Enemies and bosses, and the rules they rest on.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -89,7 +89,7 @@ public class Enemies
     private static int Count<T>() => EngineHost.Objects.Count(o => o.activeInHierarchy && o.GetComponent<T>() != null);
 
     [Fact]
-    public void E1_XiaoGuaGua_ChasesHurts_HitShowsBarFlash_DiesForXp()
+    public void XiaoGuaGua_ChasesHurts_HitShowsBarFlash_DiesForXp()
     {
         Begin();
         C_敌人AI_XiaoGuaGua gua = Alone<C_敌人AI_XiaoGuaGua>("小呱呱");
@@ -109,7 +109,7 @@ public class Enemies
     }
 
     [Fact]
-    public void E2_LangJianKe_WalksAndSlashes_HitsHurtIt_DiesForXp()
+    public void LangJianKe_WalksAndSlashes_HitsHurtIt_DiesForXp()
     {
         Begin();
         C_敌人AI_LangJianKe jk = Alone<C_敌人AI_LangJianKe>("狼剑客");
@@ -129,7 +129,7 @@ public class Enemies
     }
 
     [Fact]
-    public void E3_LangGongShou_ShootsArrows_AnArrowHurtsThePlayerAndIsSpent()
+    public void LangGongShou_ShootsArrows_AnArrowHurtsThePlayerAndIsSpent()
     {
         Begin();
         C_敌人AI_LangGongShou archer = Alone<C_敌人AI_LangGongShou>("狼弓手");
@@ -160,7 +160,7 @@ public class Enemies
     }
 
     [Fact]
-    public void E4_幽魂_BarAndBattleMusic_Attacks_DiesToVictory_ListenersHear()
+    public void 幽魂_BarAndBattleMusic_Attacks_DiesToVictory_ListenersHear()
     {
         Begin(map2: true);
         C_敌人AI_幽魂 boss = Game.Find("幽魂").GetComponent<C_敌人AI_幽魂>();
@@ -188,7 +188,7 @@ public class Enemies
     }
 
     [Fact]
-    public void E5_金池长老_RisesAtHalfHp_ImmuneWithHalo_ZombiesWalkInAndHeal()
+    public void 金池长老_RisesAtHalfHp_ImmuneWithHalo_ZombiesWalkInAndHeal()
     {
         Begin(map2: true);
         C_敌人AI_幽魂_金池 boss = Find<C_敌人AI_幽魂_金池>();
@@ -240,7 +240,7 @@ public class Enemies
     }
 
     [Fact]
-    public void E6_Jar_HitBreaksIt_GlowAndXpGoTogether()
+    public void Jar_HitBreaksIt_GlowAndXpGoTogether()
     {
         Begin();
         Enemy_罐子1 jar = Find<Enemy_罐子1>();
@@ -253,7 +253,7 @@ public class Enemies
     }
 
     [Fact]
-    public void E7_KilledEnemyAndBrokenJar_StayGoneOnReturn_UntilDirectFate()
+    public void KilledEnemyAndBrokenJar_StayGoneOnReturn_UntilDirectFate()
     {
         Begin();
         Find<C_敌人AI_XiaoGuaGua>().BeAttack(999, 0, 0, Vector2.zero);
@@ -270,7 +270,7 @@ public class Enemies
     }
 
     [Fact]
-    public void E8_定身术_FreezesAnEnemyMidSwing_NoMovesNoHitbox_UntilTimeEnds()
+    public void 定身术_FreezesAnEnemyMidSwing_NoMovesNoHitbox_UntilTimeEnds()
     {
         Begin();
         C_敌人AI_LangJianKe jk = Alone<C_敌人AI_LangJianKe>("狼剑客");

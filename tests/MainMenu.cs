@@ -5,11 +5,11 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The main menu (scene 0) and the saves: jobs M1–M9 and W10.
+// The main menu (scene 0) and the saves.
 public class MainMenu
 {
     [Fact]
-    public void M1_开始游戏_LoadsTheStartMap_PlayerPlayable()
+    public void 开始游戏_LoadsTheStartMap_PlayerPlayable()
     {
         Game.Boot();
         Game.Run("click 开始游戏", "wait 2");
@@ -29,7 +29,7 @@ public class MainMenu
     }
 
     [Fact]
-    public void M2_重新开始_ClearsTheSaveThatM1WouldReuse()
+    public void 重新开始_ClearsTheSaveThat开始游戏WouldReuse()
     {
         Game.Boot();
         PlayAndSave();
@@ -46,7 +46,7 @@ public class MainMenu
     }
 
     [Fact]
-    public void M3_调息休整_SlidersSetVolumes_SavedAndRestoredByTheNextStart()
+    public void 调息休整_SlidersSetVolumes_SavedAndRestoredByTheNextStart()
     {
         Game.Boot();
         Game.Run("slide 音乐 0.3", "slide 音效 0.6");
@@ -60,7 +60,7 @@ public class MainMenu
     }
 
     [Fact]
-    public void M4_三连_Saved_MaxHpTimes1_2_SecondPressNothing_收藏OpensItsLink()
+    public void 三连_Saved_MaxHpTimes1_2_SecondPressNothing_收藏OpensItsLink()
     {
         Game.Boot();
         Game.Run("click 开始游戏", "wait 2", "key Escape", "click 改日再战", "click 点赞", "wait 1.6");
@@ -81,7 +81,7 @@ public class MainMenu
     }
 
     [Fact]
-    public void M5_退出游戏_EndsTheProgram_AndThePlayTimeIsSaved()
+    public void 退出游戏_EndsTheProgram_AndThePlayTimeIsSaved()
     {
         Game.Boot();
         Game.Run("click 开始游戏", "wait 3", "key Escape", "click 改日再战", "wait 0.5", "click 退出游戏");
@@ -91,7 +91,7 @@ public class MainMenu
     }
 
     [Fact]
-    public void M6_教学_TogglesTheHelpPanel()
+    public void 教学_TogglesTheHelpPanel()
     {
         Game.Boot();
         Text help = Object.FindObjectOfType<UI_MainMenu_教学>()._CG.GetComponent<Text>();
@@ -102,7 +102,7 @@ public class MainMenu
     }
 
     [Fact]
-    public void M7_作者_NameShowsItsLink_LinkOpens_ClickOnNoUiHidesIt()
+    public void 作者_NameShowsItsLink_LinkOpens_ClickOnNoUiHidesIt()
     {
         Game.Boot();
         Game.Run("click torvenex", "wait 0.5");
@@ -118,14 +118,14 @@ public class MainMenu
     }
 
     [Fact]
-    public void M8_VersionLabel_ReadsVPlusTheVersion()
+    public void VersionLabel_ReadsVPlusTheVersion()
     {
         Game.Boot();
         Assert.Equal("v1.0.0", Object.FindObjectOfType<UI_版本号>().GetComponent<Text>().text);
     }
 
     [Fact]
-    public void M9_MenuButtonPointer_ShowsOnHover_HidesOnExit()
+    public void MenuButtonPointer_ShowsOnHover_HidesOnExit()
     {
         Game.Boot();
         Assert.DoesNotContain("▶", GameHost.View());
@@ -138,7 +138,7 @@ public class MainMenu
     }
 
     [Fact]
-    public void W10_PlayTime_OnQuitOrEndOfInput_CarriesIntoTheNextRun()
+    public void PlayTime_OnQuitOrEndOfInput_CarriesIntoTheNextRun()
     {
         Game.Boot();
         Game.Run("click 开始游戏", "wait 4", "key Escape", "click 改日再战", "quit");
@@ -147,7 +147,7 @@ public class MainMenu
     }
 
     [Fact]
-    public void W10_Save_WrittenByOneStart_IsReadByTheNext_M1StartsAtTheShrine()
+    public void Save_WrittenByOneStart_IsReadByTheNext_开始游戏StartsAtTheShrine()
     {
         Game.Boot();
         PlayAndSave();
@@ -168,7 +168,7 @@ public class MainMenu
     }
 
     [Fact]
-    public void W10_BossRecords_AnUnknownName_CountsAsBeaten_AndIsNotRecorded()
+    public void BossRecords_AnUnknownName_CountsAsBeaten_AndIsNotRecorded()
     {
         Game.Boot();
         Game.Run("click 开始游戏", "wait 2");

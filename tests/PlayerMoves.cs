@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The player's moves in map 1: jobs P1–P7 (move, light combo, charge, 破棍式/斩棍式/识破, roll, jump, staff spin).
+// The player's moves in map 1 (move, light combo, charge, 破棍式/斩棍式/识破, roll, jump, staff spin).
 public class PlayerMoves
 {
     private static PlayerController Play()
@@ -20,7 +20,7 @@ public class PlayerMoves
     private static void Hit(PlayerController pc, float damage) => pc.BeAttack(damage, 10, 5, pc.transform.position + Vector3.right);
 
     [Fact]
-    public void P1_Move_KeysRunAndTurnHim_JoystickAddsItsDirection()
+    public void Move_KeysRunAndTurnHim_JoystickAddsItsDirection()
     {
         PlayerController pc = Play();
         Game.Run("down D", "wait 0.3");
@@ -41,7 +41,7 @@ public class PlayerMoves
     }
 
     [Fact]
-    public void P2_LightCombo_ThreeSwingsInTheWindow_CostStamina_HitsDamageAndAddFocus()
+    public void LightCombo_ThreeSwingsInTheWindow_CostStamina_HitsDamageAndAddFocus()
     {
         PlayerController pc = Play();
         C_敌人AI_XiaoGuaGua frog = Frog();
@@ -63,7 +63,7 @@ public class PlayerMoves
     }
 
     [Fact]
-    public void P3_Charge_FullFocusGivesABean_ReleaseSpendsItOnAHeavyBlow()
+    public void Charge_FullFocusGivesABean_ReleaseSpendsItOnAHeavyBlow()
     {
         PlayerController pc = Play();
         Game.Run("down K", "wait 2.9");
@@ -85,7 +85,7 @@ public class PlayerMoves
     }
 
     [Fact]
-    public void P4_破棍式_ReadsAHit_GivesABean_AndKFollowsWith斩棍式()
+    public void 破棍式_ReadsAHit_GivesABean_AndKFollowsWith斩棍式()
     {
         PlayerController pc = Play();
         C_敌人AI_XiaoGuaGua frog = Frog();
@@ -110,7 +110,7 @@ public class PlayerMoves
     }
 
     [Fact]
-    public void P5_Roll_CostsStaminaAndMovesHim()
+    public void Roll_CostsStaminaAndMovesHim()
     {
         PlayerController pc = Play();
         Game.Run("key L", "wait 0.1");
@@ -122,7 +122,7 @@ public class PlayerMoves
     }
 
     [Fact]
-    public void P6_Jump_JDuringItGives跳跃重击()
+    public void Jump_JDuringItGives跳跃重击()
     {
         PlayerController pc = Play();
         Game.Run("key I", "wait 0.1");
@@ -137,7 +137,7 @@ public class PlayerMoves
     }
 
     [Fact]
-    public void P7_StaffSpin_ArrowsOnlyCostStamina_EndsOnReleaseOrLowStamina()
+    public void StaffSpin_ArrowsOnlyCostStamina_EndsOnReleaseOrLowStamina()
     {
         PlayerController pc = Play();
         pc.transform.position = new Vector3(26, 0);
@@ -154,7 +154,7 @@ public class PlayerMoves
     }
 
     [Fact]
-    public void P5_ChangeState_RefusesARollForWantOfStamina_AndAStateNotRegistered()
+    public void ChangeState_RefusesARollForWantOfStamina_AndAStateNotRegistered()
     {
         PlayerController pc = Play();
         pc._Curr气力 = 5;
@@ -169,7 +169,7 @@ public class PlayerMoves
     }
 
     [Fact]
-    public void P2_LightAttack_OnLowStamina_UsesTheExhaustedFigures()
+    public void LightAttack_OnLowStamina_UsesTheExhaustedFigures()
     {
         PlayerController pc = Play();
         pc._Curr气力 = 5;
@@ -180,7 +180,7 @@ public class PlayerMoves
     }
 
     [Fact]
-    public void P3_Beans_CapIsOneTwoThreeByLevel()
+    public void Beans_CapIsOneTwoThreeByLevel()
     {
         PlayerController pc = Play();
         foreach ((int level, int cap) in new[] { (0, 1), (3, 2), (6, 3) })
@@ -197,7 +197,7 @@ public class PlayerMoves
     }
 
     [Fact]
-    public void P3_Hits_TakeFortyPercentAndNoStagger_WhileReleasingACharge()
+    public void Hits_TakeFortyPercentAndNoStagger_WhileReleasingACharge()
     {
         PlayerController pc = Play();
         Game.Run("down K", "wait 0.5", "up K", "wait 0.2");
@@ -213,7 +213,7 @@ public class PlayerMoves
     }
 
     [Fact]
-    public void P5_Roll_AHitInsideTheWindowIsAPerfectDodge_LaterItIsOnlyAvoided()
+    public void Roll_AHitInsideTheWindowIsAPerfectDodge_LaterItIsOnlyAvoided()
     {
         PlayerController pc = Play();
         Game.Run("key L", "wait 0.05");

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The player's state: drink, immobilize, hurt and death, stamina, XP and levels, on-screen buttons, test toggles: jobs P8–P14.
+// The player's state: drink, immobilize, hurt and death, stamina, XP and levels, on-screen buttons, test toggles.
 public class PlayerState
 {
     private static PlayerController Start(bool 定身术教程 = false)
@@ -35,7 +35,7 @@ public class PlayerState
     }
 
     [Fact]
-    public void P8_Drink_R_HealsAGourdShare_UntilNoneLeft()
+    public void Drink_R_HealsAGourdShare_UntilNoneLeft()
     {
         PlayerController pc = Start();
         pc.BeAttack(50, 0, 0, pc.transform.position);
@@ -55,7 +55,7 @@ public class PlayerState
     }
 
     [Fact]
-    public void P9_Immobilize_U_FreezesTheNearestEnemy_AndCoolsDown()
+    public void Immobilize_U_FreezesTheNearestEnemy_AndCoolsDown()
     {
         PlayerController pc = Start(定身术教程: true);
         Image img = Object.FindObjectOfType<UI_InGame_Main>()._Img_定身术;
@@ -76,7 +76,7 @@ public class PlayerState
     }
 
     [Fact]
-    public void P9_Immobilize_RefusedBeforeTheTutorial_WithNoEnemyInRange_AndWhileCooling()
+    public void Immobilize_RefusedBeforeTheTutorial_WithNoEnemyInRange_AndWhileCooling()
     {
         PlayerController pc = Start();
         WalkRightTo(pc, -6);
@@ -94,7 +94,7 @@ public class PlayerState
     }
 
     [Fact]
-    public void P10_Hurt_AnEnemyHitCostsHp_AndKnocksBack()
+    public void Hurt_AnEnemyHitCostsHp_AndKnocksBack()
     {
         PlayerController pc = Start();
         WalkRightTo(pc, -4);
@@ -112,7 +112,7 @@ public class PlayerState
     }
 
     [Fact]
-    public void P10_HitAboveZeroStaggers_HitToZeroKills_AndHeWakesAtTheStartWithFullHp()
+    public void HitAboveZeroStaggers_HitToZeroKills_AndHeWakesAtTheStartWithFullHp()
     {
         PlayerController pc = Start();
         int died = 0;
@@ -141,7 +141,7 @@ public class PlayerState
     }
 
     [Fact]
-    public void P11_Stamina_ActionRefusedWhenShort_ComesBackAfterItsDelay()
+    public void Stamina_ActionRefusedWhenShort_ComesBackAfterItsDelay()
     {
         PlayerController pc = Start();
         Game.Run("key A");
@@ -162,7 +162,7 @@ public class PlayerState
     }
 
     [Fact]
-    public void P12_Xp_AKillGivesXp_AFullBarLevelsUp_AndIsSaved()
+    public void Xp_AKillGivesXp_AFullBarLevelsUp_AndIsSaved()
     {
         PlayerController pc = Start();
         UI_InGame_Main ui = Object.FindObjectOfType<UI_InGame_Main>();
@@ -186,7 +186,7 @@ public class PlayerState
     }
 
     [Fact]
-    public void P12_Xp_AtTheTopLevelChangesNothing()
+    public void Xp_AtTheTopLevelChangesNothing()
     {
         PlayerController pc = Start();
         UI_InGame_Main ui = Object.FindObjectOfType<UI_InGame_Main>();
@@ -206,7 +206,7 @@ public class PlayerState
     }
 
     [Fact]
-    public void P13_OnScreenButtons_DoWhatTheirKeysDo()
+    public void OnScreenButtons_DoWhatTheirKeysDo()
     {
         PlayerController pc = Start(定身术教程: true);
         WalkRightTo(pc, -6);
@@ -240,7 +240,7 @@ public class PlayerState
     }
 
     [Fact]
-    public void P14_TestToggles_SwitchTheirRulesOnAndOff()
+    public void TestToggles_SwitchTheirRulesOnAndOff()
     {
         PlayerController pc = Start();
         Game.Run("click 无限气力", "click 无限酒", "click 无限豆子", "click 10倍攻击", "click 无敌");

@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Rules that need no scene: the shipped data and the helpers (job W12).
+// Rules that need no scene: the shipped data and the helpers.
 public class Rules
 {
     [Fact]

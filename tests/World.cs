@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The world and the in-game UI: jobs W1–W9 and W11.
+// The world and the in-game UI.
 public class World
 {
     private const string Map1 = "Map_黑风山_01_苍狼林_前山1", Map2 = "Map_黑风山_02_苍狼林_后山";
@@ -33,7 +33,7 @@ public class World
     }
 
     [Fact]
-    public void W1_Shrine_E_SavesTheMap_WakesThereWithFullHPAndGourd()
+    public void Shrine_E_SavesTheMap_WakesThereWithFullHPAndGourd()
     {
         Start();
         Game.Run("key R", "wait 1", "key D 20");
@@ -56,7 +56,7 @@ public class World
     }
 
     [Fact]
-    public void W1_Shrine_OnAMapWithoutOne_SavesNothing_WakesAtTheStart()
+    public void Shrine_OnAMapWithoutOne_SavesNothing_WakesAtTheStart()
     {
         Start();
         Teleport(Map2, 1);
@@ -70,7 +70,7 @@ public class World
     }
 
     [Fact]
-    public void W2_Meditation_FirstTimeALevel_SitsThere_StandsUpOnAKey_SecondTimeNoXP()
+    public void Meditation_FirstTimeALevel_SitsThere_StandsUpOnAKey_SecondTimeNoXP()
     {
         Start();
         GM.F_Get_ItemUI_打坐点()._Pos = new Vector2(-5, 0);
@@ -94,7 +94,7 @@ public class World
     }
 
     [Fact]
-    public void W3_Teleport_ToTheLinkedPointOfTheNextMap_PlayableAgain()
+    public void Teleport_ToTheLinkedPointOfTheNextMap_PlayableAgain()
     {
         Start();
         MySceneManager.Instance.F_Get_传送区域_NextMapName(Map1, 2, out string next, out int point);
@@ -113,7 +113,7 @@ public class World
     }
 
     [Fact]
-    public void W3_Teleport_BadNameOrPoint_DoesNothing()
+    public void Teleport_BadNameOrPoint_DoesNothing()
     {
         Start();
         MySceneManager.Instance.F_Get_传送区域_NextMapName(Map1, 9, out string next, out int point);
@@ -130,7 +130,7 @@ public class World
     }
 
     [Fact]
-    public void W4_Bells_Saved_AnIdOutOfRangeChangesNothing()
+    public void Bells_Saved_AnIdOutOfRangeChangesNothing()
     {
         Start();
         GM.F_敲钟(1);
@@ -140,7 +140,7 @@ public class World
     }
 
     [Fact]
-    public void W5_Tutorials_DialogueStopsTime_SavedSeen_TheSecondUnlocks定身术()
+    public void Tutorials_DialogueStopsTime_SavedSeen_TheSecondUnlocks定身术()
     {
         Start();
         Game.Run("down D", "wait 1.2", "up D");
@@ -176,7 +176,7 @@ public class World
     }
 
     [Fact]
-    public void W6_ChapterHint_FirstEntryOnly_AndSeenTutorialsStayAway()
+    public void ChapterHint_FirstEntryOnly_AndSeenTutorialsStayAway()
     {
         Start();
         Game.Run("wait 0.5");
@@ -195,7 +195,7 @@ public class World
     }
 
     [Fact]
-    public void W7_Pause_EscOrButton_ShowsTimeAndLevel_ContinueOr改日再战()
+    public void Pause_EscOrButton_ShowsTimeAndLevel_ContinueOr改日再战()
     {
         Start();
         Game.Run("key Esc", "wait 1");
@@ -220,7 +220,7 @@ public class World
     }
 
     [Fact]
-    public void W7_Pause_RefusedWhileNotPlayable()
+    public void Pause_RefusedWhileNotPlayable()
     {
         Start();
         GM.F_通过传送区域切换场景(Map2, 1);
@@ -232,7 +232,7 @@ public class World
     }
 
     [Fact]
-    public void W8_Tips_FadeInWithTheText_AndOut()
+    public void Tips_FadeInWithTheText_AndOut()
     {
         Start();
         GM.F_显示Tips("此路不通");
@@ -245,7 +245,7 @@ public class World
     }
 
     [Fact]
-    public void W9_Camera_FollowsInsideTheBounds_Parallax_Shake()
+    public void Camera_FollowsInsideTheBounds_Parallax_Shake()
     {
         Start();
         Transform cameraPos = Game.Find("CameraPos").transform;
@@ -271,7 +271,7 @@ public class World
     }
 
     [Fact]
-    public void W9_Camera_StaysCentredOnANarrowMap()
+    public void Camera_StaysCentredOnANarrowMap()
     {
         Start();
         GameSceneController controller = Object.FindObjectOfType<GameSceneController>();
@@ -285,7 +285,7 @@ public class World
     }
 
     [Fact]
-    public void W11_MusicAndEffects_PauseSilencesOnlyEffects()
+    public void MusicAndEffects_PauseSilencesOnlyEffects()
     {
         Assert.Equal("[audio] 云宫迅音", Audio(() => Game.Boot()).Last());
         Assert.Equal(new[] { "[audio] UI_点击", "[audio] 黑神话_悟空_BGM" }, Audio(() => Game.Run("click 开始游戏", "wait 2")));
